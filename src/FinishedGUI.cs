@@ -122,7 +122,7 @@ public class FinishedGUI : MonoBehaviour
 
     void Start()
     {
-        Advert_Manager.Instance.LoadInterstitial();
+        AdvertManager.Instance.LoadInterstitial();
 
         missionDoneContainerCollider.enabled = false;
 
@@ -1098,7 +1098,7 @@ public class FinishedGUI : MonoBehaviour
             if (num >= 2)
             {
                 UnityEngine.PlayerPrefs.SetInt("interstitial", 0);
-                Advert_Manager.Instance.LaunchInterstitial();
+                AdvertManager.Instance.LaunchInterstitial();
             }
             else
             {

@@ -1,0 +1,5 @@
+public enum BackButtonType
+{
+	Options,
+	Missions
+}

@@ -1,0 +1,5 @@
+public enum BuyPanelType
+{
+	NightRace,
+	Restore
+}

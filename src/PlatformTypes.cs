@@ -1,0 +1,9 @@
+public enum PlatformTypes
+{
+	TABLET,
+	Amazon,
+	AmazonTV,
+	AndroidTV,
+	ANDROID_TV,
+	Jeton
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// A warning bar of the HUD (pit warning, fuel sign): shown and hidden by activating its object,
+/// its progress bar set by GameMode.
+/// </summary>
+public class ProgressBarWithArrows : MonoBehaviour
+{
+	public UIProgressBar progressBar;
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void SetValue(float value)
+	{
+		if (progressBar == null)
+			progressBar = GetComponentInChildren<UIProgressBar>(true);
+		progressBar.value = value;
+	}
+}

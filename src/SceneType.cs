@@ -1,0 +1,6 @@
+public enum SceneType
+{
+	Main_Menu,
+	Game,
+	Game_Night
+}

@@ -1,0 +1,6 @@
+public enum TVCameraType
+{
+	intro,
+	outro,
+	results
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base class of CarCamera.
+/// </summary>
+public class callbackOnDestroy : MonoBehaviour
+{
+}
