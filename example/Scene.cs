@@ -39,10 +39,10 @@ namespace Example
 			mainCamera.GetComponent<CarCamera>().settings = new CarCameraSettings();
 			TVCamera tv = mainCamera.GetComponent<TVCamera>();
 			tv.animator = animator;
-			tv.intro_animations.Add(Clip(animator, "intro", true));
-			tv.outro_animations.Add(Clip(animator, "outro", true));
+			tv.intro_animations.Add(Clip(animator, "intro", 6f, true));
+			tv.outro_animations.Add(Clip(animator, "outro", 3f, true));
 			// The results camera keeps rolling: an EndCamera at its end would make TVCamera show the results again.
-			tv.results_animations.Add(Clip(animator, "results", false));
+			tv.results_animations.Add(Clip(animator, "results", 3f, false));
 			Node("UI Camera", null, typeof(Camera), typeof(UICamera));
 
 			RaceNumbers numbers = Node("RaceNumbers", null, typeof(RaceNumbers)).GetComponent<RaceNumbers>();
@@ -365,9 +365,9 @@ namespace Example
 			header.transform.FindChild("LevelContainer/ProgressBar").gameObject.AddComponent<UIProgressBar>();
 		}
 
-		static AnimationClip Clip(Animator animator, string name, bool endsCamera)
+		static AnimationClip Clip(Animator animator, string name, float length, bool endsCamera)
 		{
-			AnimationClip clip = new AnimationClip { name = name, length = 3f };
+			AnimationClip clip = new AnimationClip { name = name, length = length };
 			List<AnimationEvent> events = new List<AnimationEvent> { new AnimationEvent { time = 0f, functionName = "Begin" } };
 			if (endsCamera)
 				events.Add(new AnimationEvent { time = clip.length, functionName = "EndCamera" });

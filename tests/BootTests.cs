@@ -15,10 +15,7 @@ public class BootTests
 		try
 		{
 			GameHost.Start();
-			Engine.Run(3.5f);
-			// A new player is asked for tap or swipe control when the intro ends; the race and its time wait.
-			GameObject.Find("TapButton").SendMessage("OnPress", true);
-			Engine.Run(4.8f - Time.time);
+			Engine.Run(4.8f);
 			loadedEarly = AdvertManager.Instance.IsRewardVideoLoaded("reward_video");
 			Engine.Run(0.5f);
 		}
