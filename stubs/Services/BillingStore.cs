@@ -9,7 +9,7 @@ public static class BillingStore
 	public static List<GoogleSkuInfo> Skus;
 	public static List<GooglePurchase> Purchases;
 
-	// The answer to the next purchase only (e.g. "RESULT_OK"); null answers "RESULT_USER_CANCEL".
+	// The answer to the next purchase only (e.g. "RESULT_OK", which then holds the purchase); null answers "RESULT_USER_CANCEL".
 	public static string NextResult;
 
 	static BillingStore()
@@ -22,6 +22,10 @@ public static class BillingStore
 	{
 		string result = NextResult ?? "RESULT_USER_CANCEL";
 		NextResult = null;
+		if (result == "RESULT_OK")
+		{
+			AddPurchase(sku);
+		}
 		Debug.Log("Billing: purchase " + sku + " -> " + result);
 		if (onResult != null)
 		{
