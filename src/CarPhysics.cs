@@ -154,7 +154,7 @@ public class CarPhysics : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		GameMode gm = GameMode.Instance;
-		if (gm == null || gm.car != this)
+		if (gm == null || gm.car != this || gm.isEndGame())
 			return;
 
 		GameItem item = other.GetComponent<GameItem>();

@@ -67,7 +67,10 @@ public class CarWear : MonoBehaviour
 		if (delta < 0f && (isImmune || !debugSettings.pistonLoss))
 			return;
 
+		int before = pistonState;
 		pistonState = Mathf.Clamp(pistonState + Mathf.RoundToInt(delta), 0, pistonCapacity);
+		if (pistonState != before)
+			Debug.Log("Lives " + pistonState + "/" + pistonCapacity);
 		if (pistonState <= 0)
 		{
 			GameMode.Instance.GameOver(GameMode.eGameOverReason.Piston);

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The remote control's buttons, read from the keyboard keys they send.
+/// The remote control's buttons, read from the keyboard keys they send. On a TV platform the arrows
+/// move the selection between the GameInputNavigation buttons and Ok clicks the selected one.
 /// </summary>
-public class GameInputController
+public class GameInputController : MonoBehaviour
 {
 	public enum ButtunType
 	{
@@ -17,16 +18,24 @@ public class GameInputController
 
 	static GameInputController instance;
 
+	/// <summary>
+	/// The scene's controller; one is made when the scene has none.
+	/// </summary>
 	public static GameInputController Instance
 	{
 		get
 		{
 			if (instance == null)
 			{
-				instance = new GameInputController();
+				instance = new GameObject("GameInputController").AddComponent<GameInputController>();
 			}
 			return instance;
 		}
+	}
+
+	void Awake()
+	{
+		instance = this;
 	}
 
 	/// <summary>
@@ -51,5 +60,73 @@ public class GameInputController
 			return Input.GetKeyDown(KeyCode.Return);
 		}
 		return false;
+	}
+
+	static bool IsTVPlatform()
+	{
+		PlatformTypes? platform = PlatformChecker.PlatformType;
+		return platform == PlatformTypes.AndroidTV || platform == PlatformTypes.ANDROID_TV || platform == PlatformTypes.AmazonTV;
+	}
+
+	void Update()
+	{
+		if (!IsTVPlatform())
+		{
+			return;
+		}
+
+		GameInputNavigation selected = GameInputNavigation.selectedObjectNavigation;
+		bool arrow = InputActive(ButtunType.Left) || InputActive(ButtunType.Right) || InputActive(ButtunType.Up) || InputActive(ButtunType.Down);
+
+		// With nothing selected (or the selection gone from the list), an arrow selects the first
+		// listed button.
+		if (selected == null || !selected.addedList)
+		{
+			if (arrow)
+			{
+				SelectFirst();
+			}
+			return;
+		}
+
+		GameInputNavigation next = null;
+		if (InputActive(ButtunType.Left))
+		{
+			next = selected.GetLeftButton();
+		}
+		else if (InputActive(ButtunType.Right))
+		{
+			next = selected.GetRightButton();
+		}
+		else if (InputActive(ButtunType.Up))
+		{
+			next = selected.GetUpButton();
+		}
+		else if (InputActive(ButtunType.Down))
+		{
+			next = selected.GetDownButton();
+		}
+		else if (InputActive(ButtunType.Ok))
+		{
+			selected.Click();
+		}
+
+		if (next != null)
+		{
+			next.SetSelectedThis();
+		}
+	}
+
+	void SelectFirst()
+	{
+		for (int i = 0; i < GameInputNavigation.buttonList.size; i++)
+		{
+			GameInputNavigation button = GameInputNavigation.buttonList[i] as GameInputNavigation;
+			if (button != null && button.addedList && button.IsVisible())
+			{
+				button.SetSelectedThis();
+				return;
+			}
+		}
 	}
 }

@@ -66,7 +66,7 @@ public class IngameGUI : MonoBehaviour
 
 	public void ShowMileStoneGUI(int lap)
 	{
-		Debug.Log("Milestone lap " + lap);
+		Debug.Log("Milestone lap " + lap + ", multiplier x" + GameMode.Instance.currentMultiplier);
 		if (milestoneLabel != null)
 		{
 			milestoneLabel.text = lap.ToString();

@@ -18,6 +18,17 @@ public class MainMenuGUI : MonoBehaviour
 	bool headerOut;
 
 	/// <summary>
+	/// The menu's 3D camera is a scene object the UI root prefab cannot point to, so it is looked up.
+	/// </summary>
+	void Start()
+	{
+		if (menu3DCameraParams == null)
+		{
+			menu3DCameraParams = Object.FindObjectOfType<Menu3DCaneraParams>();
+		}
+	}
+
+	/// <summary>
 	/// True while any panel's items are sliding in or out.
 	/// </summary>
 	public static bool isRunningAnimation()

@@ -153,6 +153,7 @@ public class MainWidgetAnimationController : MonoBehaviour
 		moving--;
 		if (moving == 0)
 		{
+			Debug.Log(name + (deactivateWhenOut ? ": slid out" : ": slid in"));
 			Finished();
 		}
 	}

@@ -102,6 +102,7 @@ public static class MissionContainer
 		{
 			if (current[i].Progress() >= 1f)
 			{
+				Debug.Log("Mission complete: " + current[i].missionText);
 				ReplaceMission(i);
 				Profile.Instance.data.completedMissionsCount++;
 				int requirement = Profile.getRequirementsForNextLevel(Profile.Instance.data.playerLevel);
@@ -110,6 +111,7 @@ public static class MissionContainer
 					Profile.Instance.data.completedMissionsCount -= requirement;
 					Profile.Instance.data.playerLevel++;
 				}
+				Debug.Log("New mission: " + current[i].missionText + "; level " + Profile.Instance.data.playerLevel + ", " + Profile.Instance.data.completedMissionsCount + " of " + Profile.getRequirementsForNextLevel(Profile.Instance.data.playerLevel) + " missions");
 			}
 		}
 		Profile.Save();

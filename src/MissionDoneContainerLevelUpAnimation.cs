@@ -65,6 +65,7 @@ public class MissionDoneContainerLevelUpAnimation : MonoBehaviour
 			completed -= requirement;
 			level++;
 		}
+		Debug.Log("Level bar: level " + level + ", " + completed + " of " + Profile.getRequirementsForNextLevel(level) + " missions");
 		barSpeed = 1f / duration;
 		if (!animating)
 		{

@@ -10,6 +10,7 @@ public class ProgressBarWithArrows : MonoBehaviour
 
 	public void Show()
 	{
+		Debug.Log(name + " shown at " + Time.time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " s");
 		gameObject.SetActive(true);
 	}
 

@@ -142,6 +142,7 @@ public class RoadGenerator : MonoBehaviour
 			group.FaceTexture = record.friend.photoData;
 			group.FriendName = record.friend.name;
 			group.Point = record.value;
+			Logger.Log("Friend's record laid: " + record.friend.name + " " + record.value + " yd at z " + item.transform.position.z);
 		}
 		friendsLaidTo = aheadDistance;
 	}

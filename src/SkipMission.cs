@@ -10,7 +10,9 @@ public class SkipMission : MonoBehaviour
 
 	public void SelectMission(int missionNumber)
 	{
+		string skipped = MissionContainer.currentMissions[missionNumber].missionText;
 		MissionContainer.ReplaceMission(missionNumber);
+		Debug.Log("Mission skipped: " + skipped + "; new mission: " + MissionContainer.currentMissions[missionNumber].missionText);
 		Profile.Save();
 		if (missionWidget != null && missionWidget.gameObject.activeInHierarchy)
 		{

@@ -30,7 +30,9 @@ public class SocialData
 
 	/// <summary>
 	/// Unless the player logged out, reports the race's distance (yards) and coins to the tier's
-	/// boards, then reloads both boards into the Scores lists. The gold total has no board.
+	/// boards, then reloads both boards into the Scores lists: every row into the global lists, the
+	/// player's and friends' rows into the friend lists; a friend's distance becomes its record of the
+	/// tier. The gold total has no board.
 	/// </summary>
 	public void UpdateSocialData(float distance, float coins, int gold, int tier)
 	{
@@ -51,20 +53,50 @@ public class SocialData
 			UnityEngine.Social.ReportScore((long)coins, moneyBoard, null);
 			UnityEngine.Social.LoadScores(distanceBoard, delegate(IScore[] scores)
 			{
+				int friendRank = 0;
 				for (int i = 0; i < scores.Length; i++)
 				{
 					bool mine = scores[i].userID == user.id;
-					Scores.AddGlobalScore(tier, scores[i].userID, mine ? user.userName : scores[i].userID, i + 1, scores[i].value, mine);
+					Friend friend = FindFriend(scores[i].userID);
+					string alias = mine ? user.userName : (friend != null ? friend.name : scores[i].userID);
+					Scores.AddGlobalScore(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
+					if (mine || friend != null)
+					{
+						Scores.AddFriendScore(tier, scores[i].userID, alias, ++friendRank, scores[i].value, mine);
+					}
+					if (friend != null)
+					{
+						myFriends.AddRecordForTierByPlayerID(friend.ID, tier, scores[i].value);
+					}
 				}
 			});
 			UnityEngine.Social.LoadScores(moneyBoard, delegate(IScore[] scores)
 			{
+				int friendRank = 0;
 				for (int i = 0; i < scores.Length; i++)
 				{
 					bool mine = scores[i].userID == user.id;
-					Scores.AddGlobalMoney(tier, scores[i].userID, mine ? user.userName : scores[i].userID, i + 1, scores[i].value, mine);
+					Friend friend = FindFriend(scores[i].userID);
+					string alias = mine ? user.userName : (friend != null ? friend.name : scores[i].userID);
+					Scores.AddGlobalMoney(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
+					if (mine || friend != null)
+					{
+						Scores.AddFriendMoney(tier, scores[i].userID, alias, ++friendRank, scores[i].value, mine);
+					}
 				}
 			});
 		});
+	}
+
+	private Friend FindFriend(string ID)
+	{
+		for (int i = 0; i < myFriends.records.Count; i++)
+		{
+			if (myFriends.records[i].ID == ID)
+			{
+				return myFriends.records[i];
+			}
+		}
+		return null;
 	}
 }

@@ -31,7 +31,15 @@ public class EventDelegate
 	{
 		if (mCallback == null && mTarget != null)
 		{
-			mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(mTarget, null);
+			System.Reflection.MethodInfo method = mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			// A method with parameters gets their default values, as an inspector-set delegate would.
+			System.Reflection.ParameterInfo[] parameters = method.GetParameters();
+			object[] args = new object[parameters.Length];
+			for (int i = 0; i < args.Length; i++)
+			{
+				args[i] = parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+			}
+			method.Invoke(mTarget, args);
 			return true;
 		}
 		if (mCallback == null)

@@ -5,12 +5,13 @@ public class UIScrollView : MonoBehaviour
 {
 	public UIScrollBar verticalScrollBar;
 
-	// As with NGUI's scroll wheel, a negative delta scrolls toward the end (the bar's value grows).
+	// As with NGUI's scroll wheel, a negative delta scrolls toward the end (the bar's value grows); the content is
+	// taken as 1000 scroll units long.
 	public void Scroll(float delta)
 	{
 		if (verticalScrollBar != null)
 		{
-			verticalScrollBar.value = verticalScrollBar.value - delta * 0.1f;
+			verticalScrollBar.value = verticalScrollBar.value - delta * 0.001f;
 		}
 	}
 }

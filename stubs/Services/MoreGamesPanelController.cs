@@ -1,5 +1,6 @@
 // Stand-in for the maker's cross-promotion panel: its list comes from the maker's server, so the download
-// always fails here; Show and Hide only raise their events.
+// always fails here; Show opens an empty panel object whose moreGamesCloseButton hides it; Show and Hide raise
+// their events.
 using System;
 using UnityEngine;
 
@@ -11,6 +12,8 @@ namespace ZalderexMoreGames
 
 		public event Action showPanelEvent;
 		public event Action hidePanelEvent;
+
+		GameObject panel;
 
 		static MoreGamesPanelController()
 		{
@@ -41,6 +44,14 @@ namespace ZalderexMoreGames
 
 		public void Show()
 		{
+			if (panel == null)
+			{
+				panel = new GameObject("MoreGamesPanel");
+				GameObject close = new GameObject("moreGamesCloseButton");
+				close.transform.parent = panel.transform;
+				close.AddComponent<CloseButton>();
+			}
+			Debug.Log("More games: panel shown (no games listed)");
 			if (showPanelEvent != null)
 			{
 				showPanelEvent();
@@ -49,9 +60,23 @@ namespace ZalderexMoreGames
 
 		public void Hide()
 		{
+			if (panel != null)
+			{
+				UnityEngine.Object.Destroy(panel);
+				panel = null;
+			}
+			Debug.Log("More games: panel hidden");
 			if (hidePanelEvent != null)
 			{
 				hidePanelEvent();
+			}
+		}
+
+		class CloseButton : MonoBehaviour
+		{
+			void OnClick()
+			{
+				Instance.Hide();
 			}
 		}
 	}
