@@ -44,12 +44,14 @@ namespace Example
 				if (step.time > seconds)
 					break;
 				RunUntil(step.time);
-				Console.WriteLine("[" + Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " s] " + step.action);
+				Console.WriteLine("[" + Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " s] " + step.action + CarState());
 				Perform(step.action);
 			}
 			RunUntil(seconds);
 
 			PrintResult();
+			// Unity writes the player's prefs when the application quits.
+			PlayerPrefs.Save();
 			return 0;
 		}
 
@@ -78,7 +80,23 @@ namespace Example
 				Swipe(new Vector3(centreX, middleY, 0f), new Vector3(centreX + 200f, middleY, 0f));
 				return;
 			}
-			if (action.StartsWith("key:"))
+			if (action == "night-race")
+			{
+				// Opens the buy panel's night-race offer, standing in for the menu's night-race entry that this project lacks.
+				BuyPanelController.Instance.ShowPanel(false, BuyPanelType.NightRace, Localization.Get("BuyPanel.Start Night Race.Start"), Localization.Get("BuyPanel.Start Night Race.Description"), Localization.Get("BuyPanel.Start Night Race.Title"), true);
+			}
+			else if (action == "offline" || action == "online")
+			{
+				Engine.InternetReachable = action == "online";
+			}
+			else if (action.StartsWith("friend:"))
+			{
+				// A friend's record of the selected car's tier, as the platform would deliver it: friend:ID:Name:yards.
+				string[] parts = action.Split(':');
+				Profile.Instance.social.myFriends.Add(parts[1], parts[2], null, null);
+				Profile.Instance.social.myFriends.AddRecordForTierByPlayerID(parts[1], TierCalculator.GetTier(Profile.Instance.selectedPlayerCarTuning), float.Parse(parts[3], CultureInfo.InvariantCulture));
+			}
+			else if (action.StartsWith("key:"))
 			{
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), action.Substring(4), true));
 			}
@@ -151,13 +169,28 @@ namespace Example
 			return null;
 		}
 
+		// The player car's lane, gas, lives, speed and engine pitch, while a race exists.
+		static string CarState()
+		{
+			GameMode mode = GameMode.Instance;
+			if (mode == null || mode.car == null)
+				return "";
+			CarWear wear = mode.car.GetComponent<CarWear>();
+			string pitch = mode.car.carSound != null ? mode.car.carSound.GetComponent<AudioSource>().pitch.ToString("0.000", CultureInfo.InvariantCulture) : "-";
+			return " (lane " + mode.carcontrol.currentLane + ", gas " + wear.gasTankState.ToString("0.00", CultureInfo.InvariantCulture) + "/" + wear.gasTankCapacity
+				+ ", lives " + wear.pistonState + "/" + wear.pistonCapacity + ", speed " + mode.car.myspeed.ToString("0.0", CultureInfo.InvariantCulture) + ", pitch " + pitch + ")";
+		}
+
 		static void PrintResult()
 		{
 			Console.WriteLine("--- result after " + Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " s (scene " + Application.loadedLevel + ") ---");
+			if (Application.loadedLevel == 1)
+				MenuScene.Print();
+			Console.WriteLine("sound muted: music " + SoundManager.musicMuted + ", effects " + SoundManager.sfxMuted + (FinishedGUI.instance != null ? "; results input: " + FinishedGUI.instance.activeMenu : ""));
 			GameMode mode = GameMode.Instance;
 			if (mode != null)
 			{
-				Console.WriteLine("state: " + mode.state + ", game over reason: " + mode.gameOverReason);
+				Console.WriteLine("state: " + mode.state + ", game over reason: " + mode.gameOverReason + CarState());
 				Console.WriteLine("distance: " + Mathf.FloorToInt(mode.raceStats.distance * GameMode.YARD) + " yd, coins: " + Mathf.FloorToInt(mode.raceStats.coins) + ", overtakes: " + mode.raceStats.overtakes + ", laps: " + mode.lap);
 			}
 			GameObject finishPanel = GameUIPanels.GetPanel(PanelName.Finish_Panel);
@@ -167,6 +200,18 @@ namespace Example
 			Console.WriteLine(labels.Length > 0 ? "results screen:" : "results screen: not shown");
 			foreach (UILabel label in labels)
 				Console.WriteLine("  " + label.name + ": " + label.text);
+			GameObject missionPanel = GameUIPanels.GetPanel(PanelName.Mission_Panel);
+			UIWidget missions = missionPanel != null ? GameUIPanels.GetMainWitget(missionPanel) : null;
+			if (missions != null && missions.gameObject.activeInHierarchy)
+			{
+				Console.WriteLine("missions panel:");
+				foreach (UILabel label in missions.GetComponentsInChildren<UILabel>())
+					Console.WriteLine("  " + label.name + ": " + label.text + " (colour " + label.color + ")");
+				foreach (UIProgressBar bar in missions.GetComponentsInChildren<UIProgressBar>())
+					Console.WriteLine("  " + bar.transform.parent.name + "/" + bar.name + ": " + bar.value.ToString("0.00", CultureInfo.InvariantCulture));
+				foreach (UISprite sprite in missions.GetComponentsInChildren<UISprite>())
+					Console.WriteLine("  " + sprite.name + ": sprite " + sprite.spriteName);
+			}
 		}
 	}
 }

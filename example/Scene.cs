@@ -11,20 +11,16 @@ namespace Example
 	{
 		static readonly string[] EnemyCars = { "Racecar_B_Enemycar", "Racecar_C_Enemycar", "Racecar_A_Enemycar", "Racecar_T_Enemycar", "Racecar_I_Enemycar" };
 
-		// The player's start on a tablet-sized screen: scene 3 entered as LevelLoader enters it for a day race.
+		// The player's start on a tablet-sized screen: scene 3 entered as LevelLoader enters it, a night race when
+		// the saved profile's night-race flag is set (the buy panel's night-race button sets it).
 		public static void Start()
 		{
 			Engine.SetScreen(2048, 1536);
-			Engine.RegisterScene(1, BuildMenu);
+			Engine.RegisterScene(1, MenuScene.Build);
 			Engine.RegisterScene(3, BuildGame);
-			GameUIPanels.ActualScene = SceneType.Game;
+			bool night = PlayerPrefs.HasKey("profile") && JsonUtility.FromJson<ProfileData>(PlayerPrefs.GetString("profile")).nightRace.nightRace;
+			GameUIPanels.ActualScene = night ? SceneType.Game_Night : SceneType.Game;
 			Engine.LoadScene(3);
-		}
-
-		// Placeholder: the menu scene's panels come with a later issue; for now it holds only a camera.
-		static void BuildMenu()
-		{
-			Node("Main Camera", null, typeof(Camera)).tag = "MainCamera";
 		}
 
 		static void BuildGame()
@@ -44,30 +40,50 @@ namespace Example
 			// The results camera keeps rolling: an EndCamera at its end would make TVCamera show the results again.
 			tv.results_animations.Add(Clip(animator, "results", 3f, false));
 			Node("UI Camera", null, typeof(Camera), typeof(UICamera));
+			// `key:F12` saves a screenshot; its Start takes the TV camera into the first slot.
+			CameraScreenshotCreator screenshots = Node("ScreenshotCreator", null, typeof(CameraScreenshotCreator)).GetComponent<CameraScreenshotCreator>();
+			screenshots.camerasInOrder = new[] { mainCamera.GetComponent<Camera>() };
+			screenshots.resWidth = 1024;
+			screenshots.resHeight = 768;
 
 			RaceNumbers numbers = Node("RaceNumbers", null, typeof(RaceNumbers)).GetComponent<RaceNumbers>();
 			numbers.racenumbers = new Material[10];
 			for (int i = 0; i < 10; i++)
 				numbers.racenumbers[i] = new Material { name = "RaceNumber_" + i };
 
+			GameComponents components = Controller();
+			components.roadGenerator = Node("RoadGenerator", null, typeof(RoadGenerator)).GetComponent<RoadGenerator>();
+			components.uiRoot3D = UiRoot(false);
+			components.landscapeUiRoot3D = UiRoot(true);
+		}
+
+		// The GameController both scenes hold, with the game's prefabs (assets); the scene adds its UI roots.
+		internal static GameComponents Controller()
+		{
 			GameObject controller = Node("GameController", null, typeof(GameController), typeof(GameComponents));
 			GameComponents components = controller.GetComponent<GameComponents>();
-			components.roadGenerator = Node("RoadGenerator", null, typeof(RoadGenerator)).GetComponent<RoadGenerator>();
 			components.carClassesPrefab = Asset<CarClasses>("CarClasses");
 			CarClass carClass = new CarClass { name = "Class 1" };
 			carClass.carPrefabs.Add(PlayerCar());
 			components.carClassesPrefab.carClasses.Add(carClass);
+			// A class the player buys (its SKU is one of the billing store's): restore gives its car back.
+			GameObject secondCar = PlayerCar();
+			secondCar.name = "Racecar_B_Player";
+			secondCar.GetComponent<CarTuning>().ID = 21;
+			secondCar.GetComponent<CarTuning>().CarName = "Racecar B";
+			CarClass secondClass = new CarClass { name = "Class 2", skuAndroid = "car_2" };
+			secondClass.carPrefabs.Add(secondCar);
+			components.carClassesPrefab.carClasses.Add(secondClass);
 			components.missionsPrefabs = Asset<Missions>("Missions");
 			components.playerProfilePrefab = Asset<Profile>("PlayerProfile");
 			components.lightRotatorPrefab = Engine.CreateAsset("LightRotator");
 			components.gameLogicPrefab = GameLogic(carClass.carPrefabs[0]);
-			components.uiRoot3D = UiRoot(false);
-			components.landscapeUiRoot3D = UiRoot(true);
 			components.soundManagerPrefab = Asset<SoundManager>("SoundManager");
 			components.textureSwitcherPrefab = Asset<ThemeSwitcher>("ThemeSwitcher");
 			components.dailyEventControllerPrefab = Asset<DailyEventController>("DailyEventController");
 			components.carSoundPlayerPrefab = CarSoundPrefab("CarSoundPlayer");
 			components.carSoundAIPrefab = CarSoundPrefab("CarSoundAI");
+			return components;
 		}
 
 		static GameObject PlayerCar()
@@ -293,6 +309,9 @@ namespace Example
 			Node("proceedButton", buttons, typeof(UISprite), typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(gui, "tapTapToProceed"));
 			Node("ourGamesButton", buttons, typeof(UISprite), typeof(OurGamesButton)).GetComponent<OurGamesButton>().resultsGUI = gui;
 			Fill(Node("gamecenterButton", buttons, typeof(UISprite), typeof(LeaderBoardButton)).GetComponent<LeaderBoardButton>());
+			LogScoresEvents();
+			// The face the game's Resources folder holds for a friend without a photo.
+			Engine.RegisterResource("user_default", new Texture2D(64, 64) { name = "user_default" });
 			ResultsMissionButton missions = Node("mission_resultsButton", buttons, typeof(UISprite), typeof(ResultsMissionButton)).GetComponent<ResultsMissionButton>();
 			missions.finishedGui = gui;
 			missions.finishedWidgetController = widget.GetComponent<FinishedWidgetController>();
@@ -306,15 +325,19 @@ namespace Example
 			for (int i = 1; i <= 3; i++)
 			{
 				MissionRow(Node("ActualMissionsForDone/Mission" + i, done, typeof(UIWidget)));
-				foreach (string marker in new[] { "Out", "Out2", "In" })
-					Node("ActualMissionsForDone/Mission" + i + marker, done, typeof(UIWidget));
+				// The rows come in from the left, and a completed one leaves to the right.
+				float y = 400f - 300f * i;
+				Node("ActualMissionsForDone/Mission" + i + "Out", done, typeof(UIWidget)).transform.localPosition = new Vector3(-2048f, y, 0f);
+				Node("ActualMissionsForDone/Mission" + i + "Out2", done, typeof(UIWidget)).transform.localPosition = new Vector3(2048f, y, 0f);
+				Node("ActualMissionsForDone/Mission" + i + "In", done, typeof(UIWidget)).transform.localPosition = new Vector3(0f, y, 0f);
 			}
 			LevelHeader(Node("LevelHeaderResults", done, typeof(UIWidget)));
 			gui.mainWidget = widget.GetComponent<UIWidget>();
 			gui.recordAnimation = Fill(Node("recordAnimation", widget, typeof(RecordAnimation)).GetComponent<RecordAnimation>());
 			Fill(gui);
 
-			FinishedPanelController controller = panel.AddComponent<FinishedPanelController>();
+			// On the results widget, so it wakes and updates only once the race is over.
+			FinishedPanelController controller = widget.AddComponent<FinishedPanelController>();
 			controller.defaultShareButtonShareFunction = challenge.GetComponent<UIButton>();
 			Fill(controller);
 
@@ -322,26 +345,79 @@ namespace Example
 			reason.SetActive(false);
 			reason.GetComponent<UIWidget>().alpha = 0f;
 			Fill(reason.GetComponent<EndRaceGUI>());
+
+			// The buy pop-up the race button opens after a night race.
+			BuyPanel(panel);
 		}
 
-		static void MissionPanel(GameObject widget)
+		internal static void BuyPanel(GameObject parent)
+		{
+			BuyPanelController buy = Node("BuyPanel", parent, typeof(BuyPanelController)).GetComponent<BuyPanelController>();
+			Node("window/titleLabel", buy.gameObject, typeof(UILabel));
+			Node("window/descriptionLabel", buy.gameObject, typeof(UILabel));
+			GameObject buyButton = Node("window/buyButton", buy.gameObject, typeof(UISprite), typeof(UIButton));
+			buyButton.GetComponent<UIButton>().onClick.Add(new EventDelegate(buy, "Buy"));
+			Node("buttonLabel", buyButton, typeof(UILabel));
+			Node("priceIcon", buyButton, typeof(UISprite));
+			Node("window/closeButton", buy.gameObject, typeof(UISprite), typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(buy, "Close"));
+			Fill(buy).window.SetActive(false);
+		}
+
+		internal static void MissionPanel(GameObject widget)
 		{
 			widget.SetActive(false);
 			MissionWidgetController missions = widget.AddComponent<MissionWidgetController>();
 			for (int i = 1; i <= 3; i++)
+			{
 				MissionRow(Node("missionsContainer/mission" + i, widget, typeof(UIWidget)));
-			GameObject back = Node("backButton", widget, typeof(UISprite), typeof(MainMenuBackButton), typeof(InGameResultsBackButton));
+				Node("mission" + i + "In", widget, typeof(UIWidget)).transform.localPosition = new Vector3(0f, 400f - 300f * i, 0f);
+				Node("mission" + i + "Out", widget, typeof(UIWidget)).transform.localPosition = new Vector3(-2048f, 400f - 300f * i, 0f);
+			}
+			// The back button sits beside the sliding widget, so its Update still runs when the widget has slid out;
+			// both back scripts start disabled and the widget's Start enables the one of the scene.
+			GameObject back = Node("backButton", widget.transform.parent.gameObject, typeof(UISprite), typeof(MainMenuBackButton), typeof(InGameResultsBackButton));
 			back.GetComponent<MainMenuBackButton>().buttonType = BackButtonType.Missions;
 			missions.mainMenuBackButton = back.GetComponent<MainMenuBackButton>();
 			missions.inGameBackButton = back.GetComponent<InGameResultsBackButton>();
-			Node("backButtonIn", widget, typeof(UISprite));
-			Node("backButtonOut", widget, typeof(UISprite));
+			missions.mainMenuBackButton.enabled = false;
+			missions.inGameBackButton.enabled = false;
+			missions.backButton = back.GetComponent<UISprite>();
+			Node("backButtonIn", widget, typeof(UISprite)).transform.localPosition = new Vector3(-900f, -600f, 0f);
+			Node("backButtonOut", widget, typeof(UISprite)).transform.localPosition = new Vector3(-900f, -1200f, 0f);
 			LevelHeader(Node("levelHeader", widget, typeof(UIWidget)));
 			missions.missionTitleAnimation1 = Node("missionTitleConatiner/missionTitle", widget, typeof(UILabel), typeof(TweenScale)).GetComponent<TweenScale>();
 			Fill(missions);
+			// The skip pop-up: one button per mission slot; choosing one closes it.
+			SkipMission skip = Node("skipMissionPopup", widget, typeof(UIWidget), typeof(SkipMission)).GetComponent<SkipMission>();
+			skip.missionWidget = missions;
+			for (int i = 0; i < 3; i++)
+			{
+				MissionSkipPopupButton button = Node("skipMission" + (i + 1), skip.gameObject, typeof(UISprite), typeof(MissionSkipPopupButton)).GetComponent<MissionSkipPopupButton>();
+				button.skipMission = skip;
+				button.missionNumber = i;
+			}
 		}
 
-		static void MessagePanel(GameObject widget)
+		static bool scoresLogged;
+
+		// The leaderboard screens are the platform's: the host prints the Scores lists' events a finished race fires.
+		static void LogScoresEvents()
+		{
+			if (scoresLogged)
+				return;
+			scoresLogged = true;
+			Scores.globalScoreAdded += (tier, s) => LogScore("global distance", tier, s);
+			Scores.friendScoreAdded += (tier, s) => LogScore("friends' distance", tier, s);
+			Scores.globalMoneyAdded += (tier, s) => LogScore("global money", tier, s);
+			Scores.friendMoneyAdded += (tier, s) => LogScore("friends' money", tier, s);
+		}
+
+		static void LogScore(string list, int tier, Score s)
+		{
+			Debug.Log("Scores: " + list + " tier " + tier + ": " + s.rank + ". " + s.alias + " " + s.value + (s.its_my_score ? " (mine)" : ""));
+		}
+
+		internal static void MessagePanel(GameObject widget)
 		{
 			Node("panel/title", widget, typeof(UILabel));
 			Node("panel/text", widget, typeof(UILabel));
@@ -376,14 +452,14 @@ namespace Example
 			return clip;
 		}
 
-		static T Asset<T>(string name) where T : Component
+		internal static T Asset<T>(string name) where T : Component
 		{
 			return Engine.CreateAsset(name).AddComponent<T>();
 		}
 
 		// The object at the path "a/b/c" under parent (a root object when parent is null), made blank where missing,
 		// with the given components added.
-		static GameObject Node(string path, GameObject parent, params Type[] components)
+		internal static GameObject Node(string path, GameObject parent, params Type[] components)
 		{
 			Transform t = parent != null ? parent.transform : null;
 			foreach (string part in path.Split('/'))
@@ -403,7 +479,7 @@ namespace Example
 
 		// As a scene would have it: each null public field of a GameObject, Transform, engine or NGUI component type
 		// points to the descendant named after the field, made as a blank child (with that component) when missing.
-		static T Fill<T>(T component) where T : Component
+		internal static T Fill<T>(T component) where T : Component
 		{
 			foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
