@@ -17,12 +17,11 @@ namespace Example
 			GameObject camera = Scene.Node("Main Camera", null, typeof(Camera), typeof(Menu3DCaneraParams));
 			camera.tag = "MainCamera";
 			camera.GetComponent<Menu3DCaneraParams>().alphaQuad = Scene.Node("AlphaQuad", camera, typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-			Scene.Node("UI Camera", null, typeof(Camera), typeof(UICamera));
 
 			GameComponents components = Scene.Controller();
 			// The menu runs no race: its race logic prefab is kept switched off.
 			components.gameLogicPrefab.gameObject.SetActive(false);
-			GuiRootPanelLoader root = Scene.Asset<GuiRootPanelLoader>("UI Root(3D)");
+			GuiRootPanelLoader root = Scene.RootAsset("UI Root(3D)");
 			components.uiRoot3D = root;
 			components.landscapeUiRoot3D = root;
 

@@ -39,7 +39,6 @@ namespace Example
 			tv.outro_animations.Add(Clip(animator, "outro", 3f, true));
 			// The results camera keeps rolling: an EndCamera at its end would make TVCamera show the results again.
 			tv.results_animations.Add(Clip(animator, "results", 3f, false));
-			Node("UI Camera", null, typeof(Camera), typeof(UICamera));
 			// `key:F12` saves a screenshot; its Start takes the TV camera into the first slot.
 			CameraScreenshotCreator screenshots = Node("ScreenshotCreator", null, typeof(CameraScreenshotCreator)).GetComponent<CameraScreenshotCreator>();
 			screenshots.camerasInOrder = new[] { mainCamera.GetComponent<Camera>() };
@@ -209,7 +208,7 @@ namespace Example
 		// main widget, sized to the screen orientation the root is made for.
 		static GuiRootPanelLoader UiRoot(bool landscape)
 		{
-			GuiRootPanelLoader root = Asset<GuiRootPanelLoader>(landscape ? "UI Root(3D) Landscape" : "UI Root(3D)");
+			GuiRootPanelLoader root = RootAsset(landscape ? "UI Root(3D) Landscape" : "UI Root(3D)");
 			int width = landscape ? 2048 : 1536;
 			int height = landscape ? 1536 : 2048;
 			Func<string, string, bool, GameObject> panel = (panelName, widgetName, active) =>
@@ -455,6 +454,16 @@ namespace Example
 		internal static T Asset<T>(string name) where T : Component
 		{
 			return Engine.CreateAsset(name).AddComponent<T>();
+		}
+
+		// A UI root as NGUI lays it out: its camera is its first child, and its scale maps the widgets' pixels onto the
+		// screen (the stand-in camera draws 10 px a unit).
+		internal static GuiRootPanelLoader RootAsset(string name)
+		{
+			GuiRootPanelLoader root = Asset<GuiRootPanelLoader>(name);
+			root.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			Node("Camera", root.gameObject, typeof(Camera), typeof(UICamera));
+			return root;
 		}
 
 		// The object at the path "a/b/c" under parent (a root object when parent is null), made blank where missing,
