@@ -83,7 +83,9 @@ namespace Example
 			if (action == "night-race")
 			{
 				// Opens the buy panel's night-race offer, standing in for the menu's night-race entry that this project lacks.
-				BuyPanelController.Instance.ShowPanel(false, BuyPanelType.NightRace, Localization.Get("BuyPanel.Start Night Race.Start"), Localization.Get("BuyPanel.Start Night Race.Description"), Localization.Get("BuyPanel.Start Night Race.Title"), true);
+				// As on the results screen, the offer is disabled once today's night race is used.
+				bool available = DailyEventController.Instance.IsNightRaceAvailable();
+				BuyPanelController.Instance.ShowPanel(!available, BuyPanelType.NightRace, Localization.Get("BuyPanel.Start Night Race.Start"), Localization.Get(available ? "BuyPanel.Start Night Race.Description" : "BuyPanel.Not Available Night Race.Description"), Localization.Get("BuyPanel.Start Night Race.Title"), true);
 			}
 			else if (action == "offline" || action == "online")
 			{
