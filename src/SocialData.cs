@@ -53,39 +53,48 @@ public class SocialData
 			UnityEngine.Social.ReportScore((long)coins, moneyBoard, null);
 			UnityEngine.Social.LoadScores(distanceBoard, delegate(IScore[] scores)
 			{
-				int friendRank = 0;
-				for (int i = 0; i < scores.Length; i++)
-				{
-					bool mine = scores[i].userID == user.id;
-					Friend friend = FindFriend(scores[i].userID);
-					string alias = mine ? user.userName : (friend != null ? friend.name : scores[i].userID);
-					Scores.AddGlobalScore(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
-					if (mine || friend != null)
-					{
-						Scores.AddFriendScore(tier, scores[i].userID, alias, ++friendRank, scores[i].value, mine);
-					}
-					if (friend != null)
-					{
-						myFriends.AddRecordForTierByPlayerID(friend.ID, tier, scores[i].value);
-					}
-				}
+				FillScores(scores, tier, user, true);
 			});
 			UnityEngine.Social.LoadScores(moneyBoard, delegate(IScore[] scores)
 			{
-				int friendRank = 0;
-				for (int i = 0; i < scores.Length; i++)
-				{
-					bool mine = scores[i].userID == user.id;
-					Friend friend = FindFriend(scores[i].userID);
-					string alias = mine ? user.userName : (friend != null ? friend.name : scores[i].userID);
-					Scores.AddGlobalMoney(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
-					if (mine || friend != null)
-					{
-						Scores.AddFriendMoney(tier, scores[i].userID, alias, ++friendRank, scores[i].value, mine);
-					}
-				}
+				FillScores(scores, tier, user, false);
 			});
 		});
+	}
+
+	private void FillScores(IScore[] scores, int tier, ILocalUser user, bool distance)
+	{
+		int friendRank = 0;
+		for (int i = 0; i < scores.Length; i++)
+		{
+			bool mine = scores[i].userID == user.id;
+			Friend friend = FindFriend(scores[i].userID);
+			string alias = mine ? user.userName : (friend != null ? friend.name : scores[i].userID);
+			if (distance)
+			{
+				Scores.AddGlobalScore(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
+			}
+			else
+			{
+				Scores.AddGlobalMoney(tier, scores[i].userID, alias, i + 1, scores[i].value, mine);
+			}
+			if (mine || friend != null)
+			{
+				friendRank++;
+				if (distance)
+				{
+					Scores.AddFriendScore(tier, scores[i].userID, alias, friendRank, scores[i].value, mine);
+				}
+				else
+				{
+					Scores.AddFriendMoney(tier, scores[i].userID, alias, friendRank, scores[i].value, mine);
+				}
+			}
+			if (distance && friend != null)
+			{
+				myFriends.AddRecordForTierByPlayerID(friend.ID, tier, scores[i].value);
+			}
+		}
 	}
 
 	private Friend FindFriend(string ID)
