@@ -83,9 +83,11 @@ namespace Example
 			if (action == "night-race")
 			{
 				// Opens the buy panel's night-race offer, standing in for the menu's night-race entry that this project lacks.
-				// As on the results screen, the offer is disabled once today's night race is used.
+				// As on the results screen: enabled only while today's night race is unused and a ticket or the entry cost is at hand.
 				bool available = DailyEventController.Instance.IsNightRaceAvailable();
-				BuyPanelController.Instance.ShowPanel(!available, BuyPanelType.NightRace, Localization.Get("BuyPanel.Start Night Race.Start"), Localization.Get(available ? "BuyPanel.Start Night Race.Description" : "BuyPanel.Not Available Night Race.Description"), Localization.Get("BuyPanel.Start Night Race.Title"), true);
+				bool hasTicket = Profile.Instance.data.total.tickets > 0;
+				bool canStart = available && (hasTicket || Profile.Instance.data.total.coins >= GameMode.nightRaceEntryCost);
+				BuyPanelController.Instance.ShowPanel(!canStart, BuyPanelType.NightRace, hasTicket ? Localization.Get("BuyPanel.Start Night Race.Start") : GameMode.nightRaceEntryCost.ToString(), Localization.Get(available ? "BuyPanel.Start Night Race.Description" : "BuyPanel.Not Available Night Race.Description"), Localization.Get("BuyPanel.Start Night Race.Title"), hasTicket);
 			}
 			else if (action == "offline" || action == "online")
 			{
