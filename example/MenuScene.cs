@@ -17,6 +17,7 @@ namespace Example
 			GameObject camera = Scene.Node("Main Camera", null, typeof(Camera), typeof(Menu3DCaneraParams));
 			camera.tag = "MainCamera";
 			camera.GetComponent<Menu3DCaneraParams>().alphaQuad = Scene.Node("AlphaQuad", camera, typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+			Scene.Node("GameInputController", null, typeof(GameInputController));
 
 			GameComponents components = Scene.Controller();
 			// The menu runs no race: its race logic prefab is kept switched off.

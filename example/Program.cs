@@ -61,7 +61,7 @@ namespace Example
 				Engine.Run(time - Time.unscaledTime);
 		}
 
-		static void Perform(string action)
+		public static void Perform(string action)
 		{
 			float middleY = Screen.height / 2f;
 			float centreX = Screen.width / 2f;

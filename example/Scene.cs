@@ -44,6 +44,8 @@ namespace Example
 			screenshots.camerasInOrder = new[] { mainCamera.GetComponent<Camera>() };
 			screenshots.resWidth = 1024;
 			screenshots.resHeight = 768;
+			Node("ScreenShotCreator", null, typeof(ScreenShotCreator));
+			Node("GameInputController", null, typeof(GameInputController));
 
 			RaceNumbers numbers = Node("RaceNumbers", null, typeof(RaceNumbers)).GetComponent<RaceNumbers>();
 			numbers.racenumbers = new Material[10];

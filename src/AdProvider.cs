@@ -1,6 +1,6 @@
 using System;
 
-public class AdProvider
+public abstract class AdProvider
 {
 	public enum VideoFinishedResult
 	{
@@ -9,34 +9,17 @@ public class AdProvider
 		Failed
 	}
 
-	public virtual void Initialize()
-	{
-	}
+	public abstract void Initialize();
 
-	public virtual void LoadRewardVideo(string placement)
-	{
-	}
+	public abstract void LoadRewardVideo(string placement);
 
-	public virtual bool IsRewardVideoLoaded(string placement)
-	{
-		return false;
-	}
+	public abstract bool IsRewardVideoLoaded(string placement);
 
-	public virtual void ShowRewardVideo(string placement, Action<VideoFinishedResult> callback)
-	{
-		callback(VideoFinishedResult.Failed);
-	}
+	public abstract void ShowRewardVideo(string placement, Action<VideoFinishedResult> callback);
 
-	public virtual void LoadInterstitial()
-	{
-	}
+	public abstract void LoadInterstitial();
 
-	public virtual bool IsInterstitialLoaded()
-	{
-		return false;
-	}
+	public abstract bool IsInterstitialLoaded();
 
-	public virtual void ShowInterstitial()
-	{
-	}
+	public abstract void ShowInterstitial();
 }

@@ -3,22 +3,14 @@ using UnityEngine;
 public static class ButtonSelectedEffectController
 {
 	/// <summary>
-	/// Puts a copy of the effect prefab (or, with none, a bare effect object) under target,
-	/// mirrored by the flips; startEnabled turns it on at once.
+	/// Puts a new effect object under target, mirrored by the flips; startEnabled turns it on at
+	/// once. Its only caller asks when it has no effect, so effect is always null.
 	/// </summary>
 	public static ButtonSelectedEffect CreateButtonSelectedEffect(GameObject target, int type, ButtonSelectedEffect effect, bool hFlip, bool vFlip, bool startEnabled)
 	{
-		GameObject go;
-		if (effect != null)
-		{
-			go = (GameObject)Object.Instantiate(effect.gameObject);
-		}
-		else
-		{
-			go = new GameObject("ButtonSelectedEffect");
-			go.AddComponent<UIWidget>();
-			go.AddComponent<ButtonSelectedEffect>();
-		}
+		GameObject go = new GameObject("ButtonSelectedEffect");
+		go.AddComponent<UIWidget>();
+		go.AddComponent<ButtonSelectedEffect>();
 		go.name = "ButtonSelectedEffect" + type;
 		go.transform.parent = target.transform;
 		go.transform.localPosition = Vector3.zero;

@@ -16,26 +16,14 @@ public class GameInputController : MonoBehaviour
 		Ok
 	}
 
-	static GameInputController instance;
-
 	/// <summary>
-	/// The scene's controller; one is made when the scene has none.
+	/// The scene's controller, set when it wakes.
 	/// </summary>
-	public static GameInputController Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new GameObject("GameInputController").AddComponent<GameInputController>();
-			}
-			return instance;
-		}
-	}
+	public static GameInputController Instance { get; private set; }
 
 	void Awake()
 	{
-		instance = this;
+		Instance = this;
 	}
 
 	/// <summary>

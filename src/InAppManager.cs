@@ -34,21 +34,7 @@ public class InAppManager
 	{
 		BillingStore.Purchase(sku, delegate (string result)
 		{
-			callback(ToResponse(result));
+			callback((PurchaseResponse)Enum.Parse(typeof(PurchaseResponse), result));
 		});
-	}
-
-	static PurchaseResponse ToResponse(string result)
-	{
-		switch (result)
-		{
-		case "RESULT_OK":
-			return PurchaseResponse.RESULT_OK;
-		case "RESULT_USER_CANCEL":
-			return PurchaseResponse.RESULT_USER_CANCEL;
-		case "RESULT_ITEM_ALREADY_OWNED":
-			return PurchaseResponse.RESULT_ITEM_ALREADY_OWNED;
-		}
-		return PurchaseResponse.RESULT_ERROR;
 	}
 }

@@ -51,14 +51,6 @@ public class IngameGUI : MonoBehaviour
 
 	public void StartGuiAnimations()
 	{
-		GameObject panel = GameUIPanels.GetPanel(PanelName.Ingame_Panel);
-		if (fuelAnim == null)
-			fuelAnim = panel.GetComponentInChildren<FuelAnim>(true);
-		if (damageAnim == null)
-			damageAnim = panel.GetComponentInChildren<DamageAnim>(true);
-		if (controlPanel == null)
-			controlPanel = panel.GetComponentInChildren<ControlPanelController>(true);
-
 		fuelAnim.ComeIn();
 		damageAnim.ComeIn();
 		controlPanel.StartContolPanel();

@@ -110,10 +110,15 @@ public class MainWidgetAnimationController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// playSound false leaves the go-out sound to the caller, as the results screen plays its own.
+	/// playSound false leaves the go-out sound to the caller, as the results screen plays its own. A
+	/// widget that is not shown has nothing to hide.
 	/// </summary>
 	public void HideWidget(bool playSound = true)
 	{
+		if (!gameObject.activeInHierarchy)
+		{
+			return;
+		}
 		if (isComeSounds && playSound)
 		{
 			SoundManager.PlayGuiGoOutSound(1);

@@ -104,17 +104,26 @@ public static class MissionContainer
 			{
 				Debug.Log("Mission complete: " + current[i].missionText);
 				ReplaceMission(i);
-				Profile.Instance.data.completedMissionsCount++;
-				int requirement = Profile.getRequirementsForNextLevel(Profile.Instance.data.playerLevel);
-				if (Profile.Instance.data.completedMissionsCount >= requirement)
-				{
-					Profile.Instance.data.completedMissionsCount -= requirement;
-					Profile.Instance.data.playerLevel++;
-				}
+				AddCompletedMissions(ref Profile.Instance.data.playerLevel, ref Profile.Instance.data.completedMissionsCount, 1);
 				Debug.Log("New mission: " + current[i].missionText + "; level " + Profile.Instance.data.playerLevel + ", " + Profile.Instance.data.completedMissionsCount + " of " + Profile.getRequirementsForNextLevel(Profile.Instance.data.playerLevel) + " missions");
 			}
 		}
 		Profile.Save();
+	}
+
+	/// <summary>
+	/// Counts more completed missions toward the next level; reaching its requirement raises the
+	/// level and keeps the rest. The results screen's level bar counts the same way.
+	/// </summary>
+	public static void AddCompletedMissions(ref int level, ref int completed, int count)
+	{
+		completed += count;
+		int requirement = Profile.getRequirementsForNextLevel(level);
+		if (completed >= requirement)
+		{
+			completed -= requirement;
+			level++;
+		}
 	}
 
 	/// <summary>

@@ -58,13 +58,7 @@ public class MissionDoneContainerLevelUpAnimation : MonoBehaviour
 	/// </summary>
 	public void LevelUp(float duration, int levels)
 	{
-		completed += levels;
-		int requirement = Profile.getRequirementsForNextLevel(level);
-		if (completed >= requirement)
-		{
-			completed -= requirement;
-			level++;
-		}
+		MissionContainer.AddCompletedMissions(ref level, ref completed, levels);
 		Debug.Log("Level bar: level " + level + ", " + completed + " of " + Profile.getRequirementsForNextLevel(level) + " missions");
 		barSpeed = 1f / duration;
 		if (!animating)

@@ -21,8 +21,6 @@ public class ProgressBarWithArrows : MonoBehaviour
 
 	public void SetValue(float value)
 	{
-		if (progressBar == null)
-			progressBar = GetComponentInChildren<UIProgressBar>(true);
 		progressBar.value = value;
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections;
 
 /// <summary>
 /// Takes a picture of the screen at the race's big moments; the results screen shows the last one.
-/// Made on first use when the scene has none.
 /// </summary>
 public class ScreenShotCreator : MonoBehaviour
 {
@@ -14,30 +13,18 @@ public class ScreenShotCreator : MonoBehaviour
 		GameOver
 	}
 
-	private static ScreenShotCreator instance;
+	public static ScreenShotCreator Instance { get; private set; }
 
-	public static ScreenShotCreator Instance
-	{
-		get
-		{
-			if (instance == null)
-				instance = new GameObject("ScreenShotCreator").AddComponent<ScreenShotCreator>();
-			return instance;
-		}
-	}
-
-	public ScreenShotEvent lastEvent;
 	public Texture2D lastScreenshot;
 
 	void Awake()
 	{
-		instance = this;
+		Instance = this;
 	}
 
 	public void CreateScreenshot(ScreenShotEvent e)
 	{
 		Debug.Log("Screenshot: " + e);
-		lastEvent = e;
 		StartCoroutine(Capture());
 	}
 

@@ -8,11 +8,8 @@ public class ThemeSwitcher : MonoBehaviour
 		Night
 	}
 
-	public Theme currentTheme = Theme.Day;
-
 	public void SwitchTheme(Theme theme)
 	{
-		currentTheme = theme;
 		Logger.Log("Theme: " + theme);
 	}
 }

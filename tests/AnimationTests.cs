@@ -1,30 +1,20 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The menu scene's animated panels (job 8), loaded as a scene on a fresh data folder with the player's profile,
-// the UI camera and a UI root drawn pixel for pixel by the stand-in camera (10 px a unit).
+// The menu scene's animated panels (job 8): the example's menu scene, entered from its game scene on a fresh
+// data folder; Start returns its UI root.
 public static class MenuHost
 {
 	public static Transform Start(string platform = null, int width = 2048, int height = 1536)
 	{
-		Engine.Reset(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+		GameHost.Start();
 		SpecialInputController.inputBlocker = false;
 		if (platform != null)
 			PlayerPrefs.SetString("Platform", platform);
 		Engine.SetScreen(width, height);
-		GameObject root = null;
-		Engine.RegisterScene(1, delegate
-		{
-			new GameObject("PlayerProfile").AddComponent<Profile>();
-			new GameObject("UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-			root = new GameObject("UI Root");
-			root.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			Example.MenuPanels.Build(root);
-		});
-		Engine.LoadScene(1);
-		return root.transform;
+		LevelLoader.LoadLevel(1, true);
+		Engine.Step(Engine.FrameTime);
+		return GameObject.Find("UI Root(3D)").transform;
 	}
 
 	public static T Get<T>(Transform root, string path) where T : Component

@@ -28,7 +28,7 @@ public class MissionTests
 	public void TheResultsMissionsButtonSlidesInThreeMissionsAndBackReturnsToTheResults()
 	{
 		FinishedGUI gui = Results.Race();
-		Results.Press("mission_resultsButton");
+		Example.Program.Perform("press:mission_resultsButton");
 		Engine.Run(1f);
 		MissionWidgetController widget = Widget;
 		Assert.True(widget.gameObject.activeInHierarchy);
@@ -52,7 +52,7 @@ public class MissionTests
 		Engine.Run(4f);
 		Assert.Equal(Localization.Get("MissionPanel.Description2"), widget.missionTitle.text);
 
-		Results.Press("backButton");
+		Example.Program.Perform("press:backButton");
 		Engine.Run(2f);
 		Assert.False(widget.gameObject.activeInHierarchy);
 		Assert.True(gui.gameObject.activeInHierarchy);
@@ -143,7 +143,7 @@ public class MissionTests
 		before[0].value = 3f;
 		Widget.gameObject.SetActive(true);
 		Engine.Run(1f);
-		Results.Press("skipMission2");
+		Example.Program.Perform("press:skipMission2");
 		Assert.NotEqual(before[1].textKey, MissionContainer.currentMissions[1].textKey);
 		Assert.Equal(MissionContainer.currentMissions[1].missionText, Part<UILabel>(Widget.mission2, "MissionDetails/Label").text);
 		Assert.False(Example.Program.FindIncludingInactive("skipMissionPopup").activeSelf);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Example.Program;
 
 // Jobs 6 and 7: the online buttons, the Scores lists a race fills, friends' records on the road and the results.
 public class OnlineTests
@@ -16,34 +17,18 @@ public class OnlineTests
 		Scores.Clear();
 	}
 
-	static void Press(string name)
-	{
-		GameObject target = Example.Program.FindIncludingInactive(name);
-		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-	}
-
-	static void Tap(float x)
-	{
-		Vector3 at = new Vector3(x, Screen.height / 2f, 0f);
-		Engine.PointerDown(at);
-		Engine.Step(Engine.FrameTime);
-		Engine.PointerUp(at);
-	}
-
 	// The example's race: tap control, then into the pit lane until disqualified (about 300 yards); each frame is
 	// passed to onFrame.
 	static void RaceToResults(Action onFrame)
 	{
 		Engine.Run(6.5f);
-		Press("TapButton");
+		Perform("press:TapButton");
 		float[] taps = { 9f, 11f, 12f };
 		int next = 0;
 		while (Time.unscaledTime < 25f)
 		{
 			if (next < taps.Length && Time.unscaledTime >= taps[next])
-				Tap(next++ == 0 ? Screen.width * 0.75f : Screen.width * 0.25f);
+				Perform(next++ == 0 ? "tap-right" : "tap-left");
 			Engine.Step(Engine.FrameTime);
 			onFrame();
 		}
@@ -64,8 +49,8 @@ public class OnlineTests
 		Console.SetOut(log);
 		try
 		{
-			Press("gamecenterButton");
-			Press("ourGamesButton");
+			Perform("press:gamecenterButton");
+			Perform("press:ourGamesButton");
 		}
 		finally
 		{
@@ -73,7 +58,7 @@ public class OnlineTests
 		}
 		Assert.Contains("Social: leaderboards screen", log.ToString());
 		Assert.True(SoundManager.musicMuted && SoundManager.sfxMuted && !results.activeMenu, "muted, results input off");
-		Press("moreGamesCloseButton");
+		Perform("press:moreGamesCloseButton");
 		Engine.Run(0.6f);
 		Assert.True(SoundManager.musicMuted && !SoundManager.sfxMuted && results.activeMenu, "saved volumes back, input on");
 
@@ -82,7 +67,7 @@ public class OnlineTests
 		foreach (string button in new[] { "gamecenterButton", "ourGamesButton", "challengeButton" })
 		{
 			message.SetActive(false);
-			Press(button);
+			Perform("press:" + button);
 			Assert.True(message.activeSelf, button);
 			Assert.Equal(Localization.Get("MessagePanel.Connection Error Title String"), MessagePanelController.Instance.title.text);
 		}

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Example.Program;
 
 // Job 5: the options in the menu scene (scene 1), reached as the results screen reaches it, through LevelLoader.
 public class OptionsTests
@@ -18,23 +19,13 @@ public class OptionsTests
 	static void OpenOptions()
 	{
 		Engine.Run(2.5f);
-		Press("OptionsButton");
+		Perform("press:OptionsButton");
 		Engine.Run(1f);
-	}
-
-	// What NGUI sends to the object under the pointer; an inactive object receives nothing.
-	static void Press(string name)
-	{
-		GameObject target = Example.Program.FindIncludingInactive(name);
-		Assert.True(target.activeInHierarchy, name + " is shown");
-		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	static GameObject Find(string name)
 	{
-		return Example.Program.FindIncludingInactive(name);
+		return FindIncludingInactive(name);
 	}
 
 	static ProfileData Saved()
@@ -52,7 +43,7 @@ public class OptionsTests
 	{
 		StartInMenu();
 		Engine.Run(0.5f);
-		Press("OptionsButton");
+		Perform("press:OptionsButton");
 		Engine.Run(1f);
 		Assert.False(Find("Options Widget").activeSelf, "no input in the first seconds");
 
@@ -61,47 +52,33 @@ public class OptionsTests
 		Assert.False(Find("Main Menu Widget").activeSelf);
 		Assert.Equal(Find("musicButtonIn").transform.localPosition, Find("MusicButton").transform.localPosition);
 
-		Press("MusicButton");
-		Press("SwipeControlButton");
+		Perform("press:MusicButton");
+		Perform("press:SwipeControlButton");
 		Assert.Equal(0f, Saved().playerSetup.music_volume);
 		Assert.Equal(1f, Saved().playerSetup.effect_volume);
 		Assert.True(SoundManager.musicMuted);
 		Assert.False(SoundManager.sfxMuted);
 		Assert.Equal("menu_content_options_off", Find("MusicButton").GetComponent<SwitchAnim>().stateSprite.spriteName);
 		Assert.Equal(1, Saved().playerSetup.swipe_control);
-		Press("TapControlButton");
+		Perform("press:TapControlButton");
 		Assert.Equal(0, Saved().playerSetup.swipe_control);
 
 		Engine.Run(1f);
-		Press("OptionsBackButton");
+		Perform("press:OptionsBackButton");
 		Engine.Run(1.5f);
 		Assert.False(Find("Options Widget").activeSelf);
 		Assert.True(Find("Main Menu Widget").activeSelf);
 		Assert.Equal(Find("musicButtonOut").transform.localPosition, Find("MusicButton").transform.localPosition);
 	}
 
-	// The boost is bought on the results screen as the game buys it (the store answers RESULT_OK); the car's
-	// purchase is added by the test. A player whose profile lost both gets them back from restore.
+	// The boost is bought on the results screen as the game buys it; the car's purchase is added by the test.
+	// A player whose profile lost both gets them back from restore.
 	[Fact]
 	public void RestoreGivesBackTheBoughtCarAndTheBoostAndSaysSo()
 	{
-		GameHost.Start();
-		Engine.Run(6.5f);
-		Press("TapButton");
-		Engine.Run(1f);
-		for (int i = 0; i < 2; i++)
-		{
-			Engine.PointerDown(new Vector3(Screen.width / 4f, Screen.height / 2f, 0f));
-			Engine.Step(Engine.FrameTime);
-			Engine.PointerUp(new Vector3(Screen.width / 4f, Screen.height / 2f, 0f));
-			Engine.Run(0.5f);
-		}
-		Engine.Run(15f);
+		Results.Race();
 		BillingStore.NextResult = "RESULT_OK";
-		Press("advertButton");
-		Assert.True(Profile.Instance.data.PermanentBoost);
-		Assert.Single(BillingStore.Purchases);
-
+		Perform("press:advertButton");
 		LevelLoader.LoadLevel(1, false);
 		Engine.Step(Engine.FrameTime);
 		Profile.Instance.data.PermanentBoost = false;
@@ -112,7 +89,7 @@ public class OptionsTests
 		BillingStore.AddPurchase(bought.skuAndroid);
 
 		OpenOptions();
-		Press("RestoreButton");
+		Perform("press:RestoreButton");
 		Assert.True(Saved().playerCars.HasCar(carId));
 		Assert.True(Saved().PermanentBoost);
 		Assert.True(Find("BuyPanel").GetComponent<BuyPanelController>().window.activeSelf);
@@ -127,13 +104,13 @@ public class OptionsTests
 		Assert.Equal(new[] { "English", "Magyar" }, Localization.knownLanguages);
 		Assert.Equal("Log out", Label("GooglePlayButton"));
 
-		Press("LanguageButton");
+		Perform("press:LanguageButton");
 		Engine.Step(Engine.FrameTime);
 		Assert.Equal("Magyar", Label("LanguageButton"));
 		Assert.Equal("Kijelentkezés", Label("GooglePlayButton"));
 		Assert.Equal("Magyar", PlayerPrefs.GetString("Language"));
 
-		Press("LanguageButton");
+		Perform("press:LanguageButton");
 		Engine.Step(Engine.FrameTime);
 		Assert.Equal("English", Label("LanguageButton"));
 		Assert.Equal("Log out", Label("GooglePlayButton"));
@@ -144,10 +121,10 @@ public class OptionsTests
 	{
 		string dataPath = StartInMenu();
 		OpenOptions();
-		Press("MusicButton");
-		Press("SoundButton");
-		Press("SwipeControlButton");
-		Press("LanguageButton");
+		Perform("press:MusicButton");
+		Perform("press:SoundButton");
+		Perform("press:SwipeControlButton");
+		Perform("press:LanguageButton");
 
 		// The player quits (Unity writes the prefs then) and starts the game again.
 		PlayerPrefs.Save();

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Example.Program;
 
 // The race (job 2) and the cars' looks and sound (job 9), run in the example's game scene.
 public class RaceTests
@@ -14,7 +15,7 @@ public class RaceTests
 	{
 		GameHost.Start();
 		Engine.Run(6.5f);
-		Example.Program.FindIncludingInactive("TapButton").SendMessage("OnPress", true);
+		FindIncludingInactive("TapButton").SendMessage("OnPress", true);
 		Engine.Step(Engine.FrameTime);
 	}
 
@@ -26,15 +27,6 @@ public class RaceTests
 		PlayerPrefs.Save();
 		Example.Scene.Start();
 		Engine.Run(6.5f);
-	}
-
-	static void Tap(bool left)
-	{
-		Vector3 at = new Vector3(left ? Screen.width / 4f : Screen.width * 3f / 4f, Screen.height / 2f, 0f);
-		Engine.PointerDown(at);
-		Engine.Step(Engine.FrameTime);
-		Engine.PointerUp(at);
-		Engine.Step(Engine.FrameTime);
 	}
 
 	static void RunUntil(Func<bool> done, float maxSeconds)
@@ -55,8 +47,8 @@ public class RaceTests
 		Engine.Run(6.5f);
 		Assert.Equal(GameMode.eState.pause, Mode.state);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Example.Program.FindIncludingInactive("TapButton").activeInHierarchy);
-		Example.Program.FindIncludingInactive("TapButton").SendMessage("OnPress", true);
+		Assert.True(FindIncludingInactive("TapButton").activeInHierarchy);
+		FindIncludingInactive("TapButton").SendMessage("OnPress", true);
 		Engine.Step(Engine.FrameTime);
 		Assert.Equal(GameMode.eState.ingame, Mode.state);
 		Assert.Equal(0, Profile.Data.playerSetup.swipe_control);
@@ -87,8 +79,9 @@ public class RaceTests
 		CarPhysics car = Mode.car;
 		AudioSource engine = car.carSound.GetComponent<AudioSource>();
 		float pitchAt40 = engine.pitch;
-		Tap(false);
-		Tap(false);
+		Perform("tap-right");
+		Engine.Step(Engine.FrameTime);
+		Perform("tap-right");
 		Engine.Run(3f);
 		Assert.True(engine.isPlaying);
 		Assert.True(engine.pitch > pitchAt40 + 0.05f, pitchAt40 + " -> " + engine.pitch);
@@ -145,16 +138,16 @@ public class RaceTests
 		Mode.raceStats.distance = 3240f;
 		Wear.gasTankState = 5f;
 		Assert.True(Mode.isFuelSection());
-		Tap(true);
+		Perform("tap-left");
 		Engine.Run(1f);
 		Assert.Equal(0, Mode.carcontrol.currentLane);
 		Assert.True(Wear.gasTankState > 5.5f, "gas " + Wear.gasTankState);
-		Assert.False(Example.Program.FindIncludingInactive("PitWarning").activeSelf);
+		Assert.False(FindIncludingInactive("PitWarning").activeSelf);
 
 		// The car stays in the pit lane past the fuel point: warning, then out after PIT_TIMEOUT.
 		RunUntil(() => !Mode.isFuelSection(), 5f);
 		Engine.Run(0.1f);
-		Assert.True(Example.Program.FindIncludingInactive("PitWarning").activeSelf);
+		Assert.True(FindIncludingInactive("PitWarning").activeSelf);
 		Engine.Run(Mode.PIT_TIMEOUT - 0.3f);
 		Assert.Equal(GameMode.eState.ingame, Mode.state);
 		Engine.Run(0.4f);
@@ -167,7 +160,7 @@ public class RaceTests
 		GameHost.Start();
 		Engine.Run(6.5f);
 		RoadGenerator.Instance.milestoneDistance = 100f;
-		Example.Program.FindIncludingInactive("TapButton").SendMessage("OnPress", true);
+		FindIncludingInactive("TapButton").SendMessage("OnPress", true);
 		Engine.Run(0.5f);
 		Assert.Equal(0, Mode.lap);
 		Assert.Equal(0f, Mode.raceStats.distance);
@@ -179,7 +172,8 @@ public class RaceTests
 		}
 		Assert.InRange(Mode.raceStats.distance, 600f, 640f);
 		float coins = Mode.raceStats.coins;
-		EventIcon.createEventIcon(Mode.iconPrefabs.overtake, Mode.CarPos, new Loot(Mode.LOOT_OVERTAKE, 0f));
+		int overtakes = Mode.raceStats.overtakes;
+		RunUntil(() => Mode.raceStats.overtakes > overtakes, 20f);
 		Assert.Equal(coins + 5f, Mode.raceStats.coins);
 	}
 
@@ -188,7 +182,7 @@ public class RaceTests
 	{
 		StartRaceWithTap();
 		Engine.Run(10f);
-		Tap(true);
+		Perform("tap-left");
 		RunUntil(() => Mode.isEndGame(), 5f);
 		Assert.Equal(GameMode.eGameOverReason.PitLane, Mode.gameOverReason);
 		float first = Mode.raceStats.distance;
@@ -197,7 +191,7 @@ public class RaceTests
 		Engine.LoadScene(3);
 		Engine.Run(6.5f);
 		Assert.Equal(GameMode.eState.ingame, Mode.state);
-		Tap(true);
+		Perform("tap-left");
 		RunUntil(() => Mode.isEndGame(), 5f);
 		float second = Mode.raceStats.distance;
 		Assert.True(second < first);
@@ -224,7 +218,7 @@ public class RaceTests
 		Assert.Equal(1, Wear.pistonCapacity);
 		Engine.Run(40f);
 		Assert.Equal(Wear.gasTankCapacity, Wear.gasTankState);
-		Tap(true);
+		Perform("tap-left");
 		RunUntil(() => Mode.isEndGame(), 5f);
 		Assert.Equal(GameMode.eGameOverReason.PitLane, Mode.gameOverReason);
 		Assert.False(SavedProfile().nightRace.nightRace);
@@ -233,7 +227,6 @@ public class RaceTests
 		Assert.True(overtakes > 3);
 		Assert.Equal((overtakes - 3) * Mode.nightRaceConfig.goldPerOvertakes, Mode.GetNightraceReward());
 		Assert.Equal(overtakes, Profile.Data.nightRace.overtakesToday);
-		Assert.Equal((overtakes - 3) * Mode.nightRaceConfig.goldPerOvertakes, Mode.GetNightraceReward());
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Example.Program;
 
 // Drives the example's game scene to its results screen, as a player would.
 public static class Results
@@ -10,14 +11,6 @@ public static class Results
 	public static FinishedGUI Gui
 	{
 		get { return GameUIPanels.GetPanel(PanelName.Finish_Panel).GetComponentInChildren<FinishedGUI>(true); }
-	}
-
-	public static void Press(string name)
-	{
-		GameObject target = Example.Program.FindIncludingInactive(name);
-		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	// A new player's race from the start, ended by the game's own GameOver after a few seconds of driving (coins
@@ -32,7 +25,7 @@ public static class Results
 	{
 		Engine.Run(6.5f);
 		if (GameMode.Instance.state != GameMode.eState.ingame)
-			Press("TapButton");
+			Perform("press:TapButton");
 		Engine.Run(2f);
 		if (coins >= 0f)
 			GameMode.Instance.raceStats.coins = coins;
@@ -45,7 +38,7 @@ public static class Results
 
 	public static string Label(string name)
 	{
-		return Example.Program.FindIncludingInactive(name).GetComponent<UILabel>().text;
+		return FindIncludingInactive(name).GetComponent<UILabel>().text;
 	}
 }
 
@@ -56,14 +49,12 @@ public class ResultsTests
 	{
 		GameHost.Start();
 		Engine.Run(6.5f);
-		Results.Press("TapButton");
+		Perform("press:TapButton");
 		Engine.Run(2f);
 		// Into the pit lane outside a fuel section: disqualified after 3 s (or an earlier crash ends it).
 		for (int i = 0; i < 2; i++)
 		{
-			Engine.PointerDown(new Vector3(100f, 700f, 0f));
-			Engine.Step(Engine.FrameTime);
-			Engine.PointerUp(new Vector3(100f, 700f, 0f));
+			Perform("tap-left");
 			Engine.Run(0.5f);
 		}
 		GameMode mode = GameMode.Instance;
@@ -110,14 +101,14 @@ public class ResultsTests
 		Assert.Equal(AdvertButtonType.ABT_ShowBoostButton, panel.SetupAdvertButton());
 		Assert.True(panel.advertButtonIconBuy.gameObject.activeSelf);
 
-		Results.Press("advertButton");
+		Perform("press:advertButton");
 		Engine.Run(2f);
 		Assert.False(Profile.Data.PermanentBoost);
 		Assert.Equal(100f, Profile.Data.total.coins);
 		Assert.Equal("$100", gui.income.text);
 
 		BillingStore.NextResult = "RESULT_OK";
-		Results.Press("advertButton");
+		Perform("press:advertButton");
 		Engine.Run(2f);
 		Assert.True(Profile.Data.PermanentBoost);
 		Assert.Equal(200f, Profile.Data.total.coins);
@@ -129,7 +120,7 @@ public class ResultsTests
 	{
 		FinishedGUI gui = Results.Race(150f);
 		Assert.Equal("$150", gui.income.text);
-		Results.Press("advertButton");
+		Perform("press:advertButton");
 		Engine.Run(2f);
 		Assert.Equal("$300", gui.income.text);
 		Assert.False(gui.advertContainer.gameObject.activeSelf);
@@ -150,17 +141,17 @@ public class ResultsTests
 		Results.NextRace();
 		Assert.False(Profile.Data.nightRace.nightRace);
 
-		Results.Press("raceButton");
-		GameObject window = Example.Program.FindIncludingInactive("BuyPanel").GetComponent<BuyPanelController>().window;
+		Perform("press:raceButton");
+		GameObject window = FindIncludingInactive("BuyPanel").GetComponent<BuyPanelController>().window;
 		Assert.True(window.activeSelf);
 		Assert.Equal(Localization.Get("BuyPanel.Not Available Night Race.Description"), Results.Label("descriptionLabel"));
-		Results.Press("buyButton");
+		Perform("press:buyButton");
 		Assert.True(window.activeSelf);
 
 		Profile.Data.nightRace.lastDay = "";
-		Results.Press("raceButton");
+		Perform("press:raceButton");
 		Assert.Equal(Localization.Get("BuyPanel.Start Night Race.Start"), Results.Label("buttonLabel"));
-		Results.Press("buyButton");
+		Perform("press:buyButton");
 		Engine.Run(0.1f);
 		Assert.Equal(0, Profile.Data.total.tickets);
 		Assert.True(Profile.Data.nightRace.nightRace);
@@ -183,7 +174,7 @@ public class ResultsTests
 					Results.Race();
 				else
 				{
-					Results.Press("raceButton");
+					Perform("press:raceButton");
 					Engine.Run(3f);
 					Results.NextRace();
 				}

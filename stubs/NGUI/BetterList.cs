@@ -1,8 +1,6 @@
 // Stand-in for NGUI's BetterList<T>: a plain growable list with a public size.
-using System.Collections;
-using System.Collections.Generic;
 
-public class BetterList<T> : IEnumerable<T>
+public class BetterList<T>
 {
 	public T[] buffer = new T[8];
 	public int size = 0;
@@ -35,27 +33,9 @@ public class BetterList<T> : IEnumerable<T>
 		return true;
 	}
 
-	public bool Contains(T item)
-	{
-		return System.Array.IndexOf(buffer, item, 0, size) >= 0;
-	}
-
 	public void Clear()
 	{
 		System.Array.Clear(buffer, 0, size);
 		size = 0;
-	}
-
-	public IEnumerator<T> GetEnumerator()
-	{
-		for (int i = 0; i < size; ++i)
-		{
-			yield return buffer[i];
-		}
-	}
-
-	IEnumerator IEnumerable.GetEnumerator()
-	{
-		return GetEnumerator();
 	}
 }

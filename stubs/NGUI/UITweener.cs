@@ -33,12 +33,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	// Gets or adds the tweener on the object and (re)starts it; the caller sets from/to.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
@@ -55,19 +49,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
-	}
-
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor, false);
-	}
-
-	public void PlayForward()
-	{
-		mDirection = 1f;
-		enabled = true;
 	}
 
 	protected virtual void OnDisable()

@@ -41,7 +41,6 @@ public static class BillingStore
 	public static void Reset()
 	{
 		Skus = new List<GoogleSkuInfo>();
-		Skus.Add(new GoogleSkuInfo("permanent_boost", "$1.99", "Permanent boost"));
 		Skus.Add(new GoogleSkuInfo("car_2", "$0.99", "Car 2"));
 		Skus.Add(new GoogleSkuInfo("car_3", "$1.99", "Car 3"));
 		Purchases = new List<GooglePurchase>();

@@ -13,11 +13,6 @@ public static class FyberSdk
 		Engine.onReset += Reset;
 	}
 
-	public static bool Started
-	{
-		get { return mStarted; }
-	}
-
 	public static void Start(string appId, string userId, string securityToken)
 	{
 		mStarted = true;

@@ -40,26 +40,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class HeaderAttribute : PropertyAttribute
-	{
-		public readonly string header;
-
-		public HeaderAttribute(string header)
-		{
-			this.header = header;
-		}
-	}
-
-	public class TooltipAttribute : PropertyAttribute
-	{
-		public readonly string tooltip;
-
-		public TooltipAttribute(string tooltip)
-		{
-			this.tooltip = tooltip;
-		}
-	}
-
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{

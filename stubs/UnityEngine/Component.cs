@@ -70,8 +70,6 @@ namespace UnityEngine
 		{
 			enabledValue = value;
 		}
-
-		public bool isActiveAndEnabled { get { return live; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -84,11 +82,6 @@ namespace UnityEngine
 				return null;
 			}
 			return CoroutineRunner.Start(this, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			CoroutineRunner.StopAll(this);
 		}
 	}
 }

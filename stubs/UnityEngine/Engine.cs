@@ -93,7 +93,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.transform.parent == null && !go.isAsset && !go.dontDestroyOnLoad)
+				if (!go.destroyed && go.transform.parent == null && !go.isAsset)
 					DestroyNow(go, true);
 			Application.loadedLevel = index;
 			loading = true;
@@ -141,7 +141,6 @@ namespace UnityEngine
 
 		public static void Step(float dt)
 		{
-			Time.unscaledDeltaTime = dt;
 			Time.unscaledTimeValue += dt;
 			float scaled = dt * Time.timeScale;
 			Time.deltaTime = scaled;

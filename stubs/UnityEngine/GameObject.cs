@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
 		internal bool assetRoot;
-		internal bool dontDestroyOnLoad;
 		readonly Transform transformValue;
 
 		public string tag = "Untagged";

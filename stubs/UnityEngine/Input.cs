@@ -52,11 +52,6 @@ namespace UnityEngine
 			return button == 0 && mouseUp;
 		}
 
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && (mouseHeld || mouseDown);
-		}
-
 		internal static void PressKey(KeyCode key)
 		{
 			pendingKeys.Add(key);

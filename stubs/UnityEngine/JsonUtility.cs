@@ -52,18 +52,5 @@ namespace UnityEngine
 		{
 			return JsonSerializer.Deserialize<T>(json, options);
 		}
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			using (JsonDocument doc = JsonDocument.Parse(json))
-			{
-				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-				{
-					FieldInfo f = objectToOverwrite.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
-					if (f != null && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Object).IsAssignableFrom(f.FieldType))
-						f.SetValue(objectToOverwrite, JsonSerializer.Deserialize(p.Value.GetRawText(), f.FieldType, options));
-				}
-			}
-		}
 	}
 }

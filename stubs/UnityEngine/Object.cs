@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Object: name, instance id, Unity null semantics for destroyed objects,
-// Destroy, Instantiate, FindObjectOfType(s) and DontDestroyOnLoad.
+// Destroy, Instantiate and FindObjectOfType(s).
 using System;
 using System.Collections.Generic;
 
@@ -75,12 +75,6 @@ namespace UnityEngine
 				Engine.pendingDestroy.Add(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				Engine.DestroyNow(obj, true);
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
@@ -89,15 +83,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, true, position, rotation);
-		}
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject;
-			if (target is Component)
-				go = ((Component)target).gameObject;
-			if (go != null)
-				go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
 
 		public static Object FindObjectOfType(Type type)

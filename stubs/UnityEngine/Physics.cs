@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool useGravity;
 		public bool freezeRotation;
 
 		public void AddTorque(float x, float y, float z)

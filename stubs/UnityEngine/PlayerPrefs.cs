@@ -46,23 +46,15 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = new KeyValuePair<string, string>("int", value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Values[key] = new KeyValuePair<string, string>("float", value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Values[key] = new KeyValuePair<string, string>("string", value ?? ""); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static int GetInt(string key, int defaultValue)
 		{
 			string v = Get(key, "int");
 			return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v = Get(key, "float");
-			return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue)
@@ -74,11 +66,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 		}
 
 		public static void Save()

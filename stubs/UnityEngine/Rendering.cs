@@ -89,12 +89,6 @@ namespace UnityEngine
 			Color c;
 			return colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
 		}
-
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
 	}
 
 	public class Renderer : Component
@@ -165,13 +159,6 @@ namespace UnityEngine
 			heightValue = height;
 			this.format = format;
 			pixels = new Color[width * height];
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, widthValue - 1);
-			y = Mathf.Clamp(y, 0, heightValue - 1);
-			return pixels[y * widthValue + x];
 		}
 
 		public void SetPixel(int x, int y, Color color)

@@ -16,7 +16,6 @@ namespace UnityEngine
 		}
 
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 
 	public static class Resources

@@ -16,7 +16,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IScore
 	{
-		string leaderboardID { get; }
 		long value { get; }
 		string userID { get; }
 	}
@@ -42,7 +41,6 @@ namespace UnityEngine
 
 		class Score : IScore
 		{
-			public string leaderboardID { get; set; }
 			public long value { get; set; }
 			public string userID { get; set; }
 		}
@@ -76,7 +74,7 @@ namespace UnityEngine
 			Dictionary<string, long> scores;
 			if (boards.TryGetValue(board, out scores))
 				foreach (KeyValuePair<string, long> s in scores)
-					list.Add(new Score { leaderboardID = board, value = s.Value, userID = s.Key });
+					list.Add(new Score { value = s.Value, userID = s.Key });
 			list.Sort((a, b) => b.value.CompareTo(a.value));
 			if (callback != null)
 				callback(list.ToArray());

@@ -10,8 +10,6 @@ namespace UnityEngine
 		public static float time { get { return (float)timeValue; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get { return (float)unscaledTimeValue; } }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return (float)unscaledTimeValue; } }
 		public static int frameCount { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -27,7 +25,6 @@ namespace UnityEngine
 			unscaledTimeValue = 0;
 			timeScaleValue = 1f;
 			deltaTime = 0f;
-			unscaledDeltaTime = 0f;
 			frameCount = 0;
 			fixedDeltaTime = 0.02f;
 		}

@@ -39,11 +39,6 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (parent == parentValue)
@@ -81,18 +76,6 @@ namespace UnityEngine
 		{
 			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
 			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		internal Vector3 lossyScale
