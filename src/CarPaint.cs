@@ -48,8 +48,7 @@ public class CarPaint : MonoBehaviour {
             MeshRenderer stoolRenderer = (MeshRenderer)gameObject.transform.FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
                 
             stoolRenderer.material.SetTexture("_VinylTex",  GameMode.Instance.vinyls[vinyl] );
-            // This branch sets the alpha slot from the vinyls list, not vinyls_alpha.
-            stoolRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls[vinyl]);
+            stoolRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls_alpha[vinyl]);
         }
     }
 

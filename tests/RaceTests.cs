@@ -123,6 +123,7 @@ public class RaceTests
 		Assert.Null(traffic.transform.FindChild("Renderer"));
 		Material single = traffic.transform.FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>().material;
 		Assert.NotNull(single.GetTexture("_VinylTex"));
+		Assert.Equal(single.GetTexture("_VinylTex").name + "_Alpha", single.GetTexture("_VinylTexInt").name);
 		Assert.Contains(single.GetColor("_Color"), Mode.spawnManager.trafficColors);
 		Assert.StartsWith("RaceNumber_", traffic.GetComponent<CarPaint>().raceNumerO.GetComponent<MeshRenderer>().material.name);
 	}
