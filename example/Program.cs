@@ -173,7 +173,7 @@ namespace Example
 			return null;
 		}
 
-		// The player car's lane, gas, lives, speed and engine pitch, while a race exists.
+		// The player car's lane, gas, lives, speed, slipstream factor and engine pitch, while a race exists.
 		static string CarState()
 		{
 			GameMode mode = GameMode.Instance;
@@ -182,7 +182,7 @@ namespace Example
 			CarWear wear = mode.car.GetComponent<CarWear>();
 			string pitch = mode.car.carSound != null ? mode.car.carSound.GetComponent<AudioSource>().pitch.ToString("0.000", CultureInfo.InvariantCulture) : "-";
 			return " (lane " + mode.carcontrol.currentLane + ", gas " + wear.gasTankState.ToString("0.00", CultureInfo.InvariantCulture) + "/" + wear.gasTankCapacity
-				+ ", lives " + wear.pistonState + "/" + wear.pistonCapacity + ", speed " + mode.car.myspeed.ToString("0.0", CultureInfo.InvariantCulture) + ", pitch " + pitch + ")";
+				+ ", lives " + wear.pistonState + "/" + wear.pistonCapacity + ", speed " + mode.car.myspeed.ToString("0.0", CultureInfo.InvariantCulture) + ", slipstream " + mode.car.slipStream.ToString("0.00", CultureInfo.InvariantCulture) + ", pitch " + pitch + ")";
 		}
 
 		static void PrintResult()

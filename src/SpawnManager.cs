@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Traffic in the racing lanes: spawns the opponent prefab ahead of the player, outside the
-/// player's lane, while the race is on, counts overtakes and near misses with their loot and icons, handles the player hitting a
+/// Traffic in the racing lanes: spawns the opponent prefab ahead of the player while the
+/// race is on, counts overtakes and near misses with their loot and icons, handles the player hitting a
 /// car, and places repair pickups.
 /// </summary>
 public class SpawnManager : MonoBehaviour
@@ -98,12 +98,7 @@ public class SpawnManager : MonoBehaviour
 
 	void Spawn(GameMode gm, float z)
 	{
-		// Traffic comes up in the racing lanes other than the player's: a car that keeps its lane
-		// meets only the cars it steers into.
-		int playerLane = gm.carcontrol.currentLane;
-		int lane = Random.Range(1, gm.allLanes.Count - (playerLane > 0 ? 1 : 0));
-		if (playerLane > 0 && lane >= playerLane)
-			lane++;
+		int lane = Random.Range(1, gm.allLanes.Count);
 		float x = gm.allLanes[lane].position;
 		foreach (CarPhysics other in enemies)
 		{

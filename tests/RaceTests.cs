@@ -35,13 +35,24 @@ public class RaceTests
 			Engine.Step(Engine.FrameTime);
 	}
 
+	// As a player would: whenever the car closes in behind a traffic car in its lane, it changes lane to pass it.
+	static void RunDodgingUntil(Func<bool> done, float maxSeconds)
+	{
+		for (float t = 0f; t < maxSeconds && !done(); t += Engine.FrameTime)
+		{
+			if (Mode.car.slipStream > 0f && Mode.carcontrol.desiredLane == Mode.carcontrol.currentLane)
+				Perform(Mode.carcontrol.currentLane < 3 ? "tap-right" : "tap-left");
+			Engine.Step(Engine.FrameTime);
+		}
+	}
+
 	static ProfileData SavedProfile()
 	{
 		return JsonUtility.FromJson<ProfileData>(PlayerPrefs.GetString("profile"));
 	}
 
 	[Fact]
-	public void ANewPlayersRaceWaitsForTheControlChoiceThenRunsOutOfGasAndSavesItsStatistics()
+	public void ANewPlayersRaceWaitsForTheControlChoiceMeetsTrafficInItsLaneThenRunsOutOfGasAndSavesItsStatistics()
 	{
 		GameHost.Start();
 		Engine.Run(6.5f);
@@ -53,14 +64,18 @@ public class RaceTests
 		Assert.Equal(GameMode.eState.ingame, Mode.state);
 		Assert.Equal(0, Profile.Data.playerSetup.swipe_control);
 
-		RunUntil(() => Mode.isEndGame(), 150f);
+		// Keeping its lane, the car closes in behind a traffic car in that lane and hits it.
+		RunUntil(() => Mode.car.slipStream > 0f, 30f);
+		Assert.Contains(Mode.spawnManager.enemies, e => e.carControl.currentLane == 1 && e.trans.position.z > Mode.CarPos.z);
+		RunUntil(() => Mode.raceStats.hits > 0, 5f);
+		Assert.Equal(2, Wear.pistonState);
+		// Nearly out of gas, the race ends by gas before the next car in the lane.
+		Wear.gasTankState = 0.1f;
+		RunUntil(() => Mode.isEndGame(), 5f);
 
 		Assert.Equal(GameMode.eGameOverReason.Gas, Mode.gameOverReason);
 		Assert.Equal(GameMode.eState.outro, Mode.state);
-		Assert.Equal(3, Wear.pistonState);
-		Assert.True(Mode.lap >= 4);
-		Assert.True(Mode.raceStats.overtakes > 10);
-		Assert.True(Mode.raceStats.coins >= Mode.raceStats.overtakes);
+		Assert.Equal(2, Wear.pistonState);
 		ProfileData saved = SavedProfile();
 		Assert.Equal(Mode.raceStats.distance, saved.total.distance);
 		Assert.Equal(Mode.raceStats.distance, saved.survivalBest.distance);
@@ -167,7 +182,7 @@ public class RaceTests
 		Assert.Equal(0f, Mode.raceStats.distance);
 		for (int lap = 1; lap <= 7; lap++)
 		{
-			RunUntil(() => Mode.lap == lap, 5f);
+			RunDodgingUntil(() => Mode.lap == lap, 5f);
 			Assert.Equal(lap, Mode.lap);
 			Assert.Equal(Mathf.Min(lap, 5), Mode.currentMultiplier);
 		}
@@ -217,11 +232,13 @@ public class RaceTests
 		StartRaceWithProfile(data);
 		Assert.Equal(SceneType.Game_Night, GameUIPanels.ActualScene);
 		Assert.Equal(1, Wear.pistonCapacity);
-		Engine.Run(40f);
+		RunDodgingUntil(() => Mode.raceStats.overtakes > 5, 60f);
+		Assert.Equal(GameMode.eState.ingame, Mode.state);
+		// Then the car keeps its lane: the first traffic car it hits there ends the race.
+		RunUntil(() => Mode.isEndGame(), 60f);
+		Assert.Equal(GameMode.eGameOverReason.Piston, Mode.gameOverReason);
+		Assert.Equal(1, Mode.raceStats.hits);
 		Assert.Equal(Wear.gasTankCapacity, Wear.gasTankState);
-		Perform("tap-left");
-		RunUntil(() => Mode.isEndGame(), 5f);
-		Assert.Equal(GameMode.eGameOverReason.PitLane, Mode.gameOverReason);
 		Assert.False(SavedProfile().nightRace.nightRace);
 
 		int overtakes = Mode.raceStats.overtakes;
