@@ -30,7 +30,11 @@ public class SpawnManager : MonoBehaviour
 	/// </summary>
 	public float carWidth = 2f;
 	/// <summary>
-	/// A pass with a side gap below this is a near miss.
+	/// Centre distance in z below which two cars are alongside.
+	/// </summary>
+	public float carLength = 4.5f;
+	/// <summary>
+	/// A pass with a side gap below this while alongside, and no hit, is a near miss.
 	/// </summary>
 	public float nearMissDistance = 1.5f;
 	public float repairAhead = 150f;
@@ -62,11 +66,13 @@ public class SpawnManager : MonoBehaviour
 		{
 			CarPhysics enemy = enemies[i];
 			Vector3 pos = enemy.trans.position;
+			if (!enemy.carControl.overtaken && pos.z - playerPos.z < carLength && Mathf.Abs(pos.x - playerPos.x) - carWidth < nearMissDistance)
+				enemy.carControl.nearmissed = true;
 			if (!enemy.carControl.overtaken && pos.z < playerPos.z)
 			{
 				enemy.carControl.overtaken = true;
 				if (gm.state == GameMode.eState.ingame)
-					Overtaken(gm, enemy, pos, playerPos);
+					Overtaken(gm, enemy, pos);
 			}
 			if (pos.z < playerPos.z - removeBehind)
 			{
@@ -82,14 +88,13 @@ public class SpawnManager : MonoBehaviour
 		}
 	}
 
-	void Overtaken(GameMode gm, CarPhysics enemy, Vector3 pos, Vector3 playerPos)
+	void Overtaken(GameMode gm, CarPhysics enemy, Vector3 pos)
 	{
 		gm.raceStats.overtakes++;
 		EventIcon.createEventIcon(gm.iconPrefabs.overtake, pos, new Loot(gm.LOOT_OVERTAKE, 0f));
 
-		if (Mathf.Abs(pos.x - playerPos.x) - carWidth < nearMissDistance)
+		if (enemy.carControl.nearmissed)
 		{
-			enemy.carControl.nearmissed = true;
 			gm.raceStats.nearmisses++;
 			EventIcon.createEventIcon(gm.iconPrefabs.nearMiss, pos, new Loot(gm.LOOT_NEARMISS, 0f));
 			gm.ShowNearmissGUI();

@@ -86,6 +86,43 @@ public class RaceTests
 		Assert.Equal((int)(Mode.raceStats.distance * GameMode.YARD), saved.playerCars.GetCar(11).total_distance);
 	}
 
+	static CarPhysics CarAheadInLane()
+	{
+		CarPhysics ahead = null;
+		foreach (CarPhysics enemy in Mode.spawnManager.enemies)
+			if (enemy.carControl.currentLane == Mode.carcontrol.currentLane && enemy.trans.position.z > Mode.CarPos.z && (ahead == null || enemy.trans.position.z < ahead.trans.position.z))
+				ahead = enemy;
+		return ahead;
+	}
+
+	[Fact]
+	public void ALateDodgeIsANearMissWhileAPassInTheNextLaneAndAHitAreNot()
+	{
+		StartRaceWithTap();
+		// Begun close behind the car in its lane, the lane change is still on while the cars are alongside.
+		RunUntil(() => Mode.car.slipStream >= 0.6f, 30f);
+		CarPhysics late = CarAheadInLane();
+		float coins = Mode.raceStats.coins;
+		Perform("tap-right");
+		RunUntil(() => late.carControl.overtaken, 5f);
+		Assert.Equal(0, Mode.raceStats.hits);
+		Assert.Equal(1, Mode.raceStats.nearmisses);
+		Assert.Equal(coins + Mode.LOOT_OVERTAKE + Mode.LOOT_NEARMISS, Mode.raceStats.coins);
+
+		// Begun as soon as it closes in, the change is over before the cars are alongside: an overtake only.
+		RunUntil(() => Mode.car.slipStream > 0f, 30f);
+		CarPhysics early = CarAheadInLane();
+		Perform(Mode.carcontrol.currentLane < 3 ? "tap-right" : "tap-left");
+		RunUntil(() => early.carControl.overtaken, 10f);
+		Assert.True(early.carControl.overtaken);
+		Assert.False(early.carControl.nearmissed);
+
+		// Kept in its lane, the car hits the next one there: no near miss either.
+		RunUntil(() => Mode.raceStats.hits > 0, 30f);
+		Assert.Equal(1, Mode.raceStats.hits);
+		Assert.Equal(1, Mode.raceStats.nearmisses);
+	}
+
 	[Fact]
 	public void TrafficIsPaintedThroughCarPaintInBothBodyLayoutsAndTheEngineSoundFollowsTheSpeed()
 	{
