@@ -340,6 +340,7 @@ namespace Example
 			// On the results widget, so it wakes and updates only once the race is over.
 			FinishedPanelController controller = widget.AddComponent<FinishedPanelController>();
 			controller.defaultShareButtonShareFunction = challenge.GetComponent<UIButton>();
+			controller.AdvertNavigation = advert.AddComponent<GameInputNavigation>();
 			Fill(controller);
 
 			GameObject reason = Node("FinishReason Widget", panel, typeof(UIWidget), typeof(EndRaceGUI));

@@ -232,22 +232,26 @@ public class BuyPopUpAnim : MonoBehaviour
 	/// </summary>
 	private void Step5()
 	{
+		isAnimating = false;
+
 		if (onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-		isAnimating = false;
 	}
 	
 	private void ReverseStep6()
 	{
+		isAnimating = false;
+
 		if (onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-		isAnimating = false;
 	}
 	
 	/// <summary>

@@ -61,6 +61,7 @@ public class CameraScreenshotCreator : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		Texture2D screenShot = CaptureFromAllCamera();
 		SaveImage(screenShot);
+		Destroy(screenShot);
 		isTakingScreenshot = false;
 	}
 

@@ -207,23 +207,26 @@ public class CarPaintContainerAnim : MonoBehaviour
 		TweenAlpha.Begin(backGroundlinesLeft.gameObject, 0.5f/speed, 1f);
 		TweenAlpha.Begin(backGroundlinesRight.gameObject, 0.5f/speed, 1f);
 
+		isAnimating = false;
+
 		if (onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-		isAnimating = false;
 	}
 	
 	private void ReverseStep3()
 	{
+		isAnimating = false;
+
 		if (onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-
-		isAnimating = false;
 	}
 	
 	/// <summary>

@@ -253,11 +253,11 @@ public class CarTuningBarAnim : MonoBehaviour
 
 		if(onFinishedSignsAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedSignsAnimation);
-			
-			// Handlers run once. The list is replaced after running, so anything added during
-			// Execute is discarded.
+			// Handlers run once. The list is replaced before running, so anything added during
+			// Execute waits for the next animation.
+			List<EventDelegate> finished	= onFinishedSignsAnimation;
 			onFinishedSignsAnimation	= new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
 	}
 
@@ -300,7 +300,7 @@ public class CarTuningBarAnim : MonoBehaviour
 			                  {
 				TweenScale t2 = TweenScale.Begin(sign.gameObject, 0.5f/flashAnimSpeed, signOriginalScale);
 				EventDelegate.Add(t2.onFinished, FinishFlash, true);
-			});
+			}, true);
 		}
 	}
 
@@ -310,9 +310,9 @@ public class CarTuningBarAnim : MonoBehaviour
 
 		if(onFinishedFlashAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedFlashAnimation);
-			
+			List<EventDelegate> finished	= onFinishedFlashAnimation;
 			onFinishedFlashAnimation	= new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
 	}
 
@@ -337,7 +337,7 @@ public class CarTuningBarAnim : MonoBehaviour
 		for (int i = sprites.Length - 1; i >= 0; --i) 
 		{
 			UISprite sprite = sprites[i];
-			tween = TweenAlpha.Begin(sprite.gameObject, speed1, 0f);
+			tween = TweenAlpha.Begin(sprite.gameObject, speed1/signAnimSpeed, 0f);
 			tween.delay = timer/signAnimSpeed;
 			
 			TweenRotation tw = TweenRotation.Begin(sprite.gameObject, speed1/signAnimSpeed, Quaternion.Euler(0, 180, 0));
@@ -364,9 +364,9 @@ public class CarTuningBarAnim : MonoBehaviour
 
 		if(onFinishedSignsAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedSignsAnimation);
-			
+			List<EventDelegate> finished	= onFinishedSignsAnimation;
 			onFinishedSignsAnimation	= new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
 	}
 
@@ -523,28 +523,28 @@ public class CarTuningBarAnim : MonoBehaviour
 		iconholderShine.SetEnabled(true);
 		tuningBarShine.SetEnabled(true);
 
+		// This is cleared before the handlers run, so a ComeIn or GoOut issued from a handler
+		// starts.
+		isAnimating = false;
+
 		if(onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
-			
+			List<EventDelegate> finished	= onFinishedAnimation;
 			onFinishedAnimation	= new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-
-		// This is cleared only after the handlers run, so a ComeIn or GoOut issued from a handler
-		// is dropped.
-		isAnimating = false;
 	}
 
 	void ReverseStep6()
 	{
+		isAnimating = false;
+
 		if(onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
-			
+			List<EventDelegate> finished	= onFinishedAnimation;
 			onFinishedAnimation	= new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-
-		isAnimating = false;
 	}
 	
 	void ReverseStep5()
@@ -566,7 +566,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	void ReverseStep3()
 	{
-		TweenAlpha.Begin(icon.gameObject, 0.4f/speed, 1f);
+		TweenAlpha.Begin(icon.gameObject, 0.4f/speed, 0f);
 		
 		TweenWidth.Begin(barBackGround, 0.4f/speed, 0);
 		

@@ -25,6 +25,7 @@ public class CarViewContainerAnim : MonoBehaviour
 
     private bool isDimensionsChanged;
     private bool startWhenPossible;
+    private bool startPBWhenPossible;
 
     public float speed = 1.0f;
 
@@ -41,6 +42,7 @@ public class CarViewContainerAnim : MonoBehaviour
     public List<EventDelegate> onFinishedAnimationPB = new List<EventDelegate>();
 
     private eActions action;
+    private eActions actionPB;
     private bool isAnimating;
 
     public bool isPurchaseButtonVisible = false;
@@ -148,8 +150,8 @@ public class CarViewContainerAnim : MonoBehaviour
         if (isPurchaseButtonVisible == true)
             return;
 
-        action = eActions.ComeInPurchaseCarBTN;
-        startWhenPossible = true;
+        actionPB = eActions.ComeInPurchaseCarBTN;
+        startPBWhenPossible = true;
 
         if (isDimensionsChanged == true)
         {
@@ -162,8 +164,8 @@ public class CarViewContainerAnim : MonoBehaviour
         if (isPurchaseButtonVisible == false)
             return;
 
-        action = eActions.GoOutPurchaseCarBTN;
-        startWhenPossible = true;
+        actionPB = eActions.GoOutPurchaseCarBTN;
+        startPBWhenPossible = true;
 
         if (isDimensionsChanged == true)
         {
@@ -176,12 +178,12 @@ public class CarViewContainerAnim : MonoBehaviour
     void PurchaseStep1()
     {
         // Visibility is set before the busy check, so a request made during a running tween still
-        // flips the state but starts no new motion.
+        // flips the state, and its motion stays queued for Update until that tween has finished.
         isPurchaseButtonVisible = true;
-        startWhenPossible = false;
 
         if (isAnimatingPB == true)
             return;
+        startPBWhenPossible = false;
         isAnimatingPB = true;
 
         purchaseButton.transform.localPosition = purchaseButtonOut.transform.localPosition;
@@ -193,10 +195,10 @@ public class CarViewContainerAnim : MonoBehaviour
     void ReversePurchaseStep1()
     {
         isPurchaseButtonVisible = false;
-        startWhenPossible = false;
 
         if (isAnimatingPB == true)
             return;
+        startPBWhenPossible = false;
         isAnimatingPB = true;
 
         purchaseButton.transform.localPosition = purchaseButtonIn.transform.localPosition;
@@ -206,16 +208,16 @@ public class CarViewContainerAnim : MonoBehaviour
 
     void PurchaseButtonLastStep()
     {
-        // Callbacks run once per animation; the list is replaced afterwards, so callers have to
-        // re-add them before each call.
+        // Callbacks run once per animation; the list is replaced before they run, so callers have
+        // to re-add them before each call, and one added by a callback waits for the next.
+        isAnimatingPB = false;
+
         if (onFinishedAnimationPB != null)
         {
-            EventDelegate.Execute(onFinishedAnimationPB);
+            List<EventDelegate> finished = onFinishedAnimationPB;
             onFinishedAnimationPB = new List<EventDelegate>();
-
+            EventDelegate.Execute(finished);
         }
-
-        isAnimatingPB = false;
     }
     #endregion
 
@@ -295,27 +297,27 @@ public class CarViewContainerAnim : MonoBehaviour
 
     void Step5()
     {
+        isAnimating = false;
+
         if (onFinishedAnimation != null)
         {
-            EventDelegate.Execute(onFinishedAnimation);
+            List<EventDelegate> finished = onFinishedAnimation;
             onFinishedAnimation = new List<EventDelegate>();
-
+            EventDelegate.Execute(finished);
         }
-
-        isAnimating = false;
     }
 
     #region Reverse Animation
     void ReverseStep4()
     {
+        isAnimating = false;
+
         if (onFinishedAnimation != null)
         {
-            EventDelegate.Execute(onFinishedAnimation);
+            List<EventDelegate> finished = onFinishedAnimation;
             onFinishedAnimation = new List<EventDelegate>();
-
+            EventDelegate.Execute(finished);
         }
-
-        isAnimating = false;
 
         Logger.Log("CarView");
     }
@@ -367,8 +369,8 @@ public class CarViewContainerAnim : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Runs the queued action once layout is ready. Each step method clears startWhenPossible, so
-    /// the action fires only once.
+    /// Runs the queued actions once layout is ready: the main sequence's and, on its own slot, the
+    /// purchase button's. Each step method clears its flag, so the action fires only once.
     /// </summary>
     void Update()
     {
@@ -382,6 +384,13 @@ public class CarViewContainerAnim : MonoBehaviour
                 case eActions.GoOut:
                     ReverseStep1();
                     break;
+            }
+        }
+
+        if (isDimensionsChanged == true && startPBWhenPossible == true)
+        {
+            switch (actionPB)
+            {
                 case eActions.ComeInPurchaseCarBTN:
                     PurchaseStep1();
                     break;

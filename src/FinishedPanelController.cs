@@ -59,7 +59,7 @@ public class FinishedPanelController : MonoBehaviour {
 	/// ad icon, every other type shows the buy icon.
 	/// </summary>
 	public AdvertButtonType SetupAdvertButton() {
-		if (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV) {
+		if (PlatformChecker.PlatformType == PlatformTypes.AndroidTV) {
 			if (Profile.Instance.data.PermanentBoost) {
 				advertButtonLabel.text = Localization.Get("ResultsPanel.FinishWidget.Advert Button Permanent Doubler Active");
 				advertButtonType = AdvertButtonType.ABT_ShowOnlyBoostMessage;
@@ -106,10 +106,10 @@ public class FinishedPanelController : MonoBehaviour {
 
 	/// <summary>
 	/// Alternates the boost label between its two texts, following the same branches as
-	/// SetupAdvertButton so the video label is left alone.
+	/// SetupAdvertButton so the video label and the owned boost's message are left alone.
 	/// </summary>
 	void UpdatePermanentBoostLabel() {
-		if (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV) {
+		if (PlatformChecker.PlatformType == PlatformTypes.AndroidTV) {
 			if (!Profile.Instance.data.PermanentBoost) {
 				if (!permanentBoostLabel) {
 					advertButtonLabel.text = Localization.Get("ResultsPanel.FinishWidget.Advert Button Get Permanent Boost");
@@ -124,7 +124,7 @@ public class FinishedPanelController : MonoBehaviour {
 				} else {
 					advertButtonLabel.text = Localization.Get("ResultsPanel.FinishWidget.Advert Button.Remove Ads");
 				}
-			} else {
+			} else if (!Profile.Instance.data.PermanentBoost) {
 				var raceStats = GameMode.Instance.raceStats as SurvivalStats;
 				if (AdvertManager.Instance.IsRewardVideoLoaded(GameController.RevardVideoPlace) && ((raceStats.coins >= minAdvertCoins) || ((GameUIPanels.ActualScene == SceneType.Game_Night) && (GameMode.Instance.GetNightraceReward() > 0)))) {
 					// The button is showing the video offer, so its label must not be replaced.

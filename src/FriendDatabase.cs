@@ -6,9 +6,8 @@ public class FriendRecordComparer : IComparer<FriendRecord>
 {
     public int Compare(FriendRecord a, FriendRecord b)
     {
-        // The difference is truncated, so records less than 1 apart tie. Sorting with this puts
-        // the lowest value first.
-        return (int)(a.value - b.value);
+        // Sorting with this puts the lowest value first.
+        return a.value.CompareTo(b.value);
     }
 }
 

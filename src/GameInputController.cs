@@ -53,7 +53,7 @@ public class GameInputController : MonoBehaviour
 	static bool IsTVPlatform()
 	{
 		PlatformTypes? platform = PlatformChecker.PlatformType;
-		return platform == PlatformTypes.AndroidTV || platform == PlatformTypes.ANDROID_TV || platform == PlatformTypes.AmazonTV;
+		return platform == PlatformTypes.AndroidTV || platform == PlatformTypes.AmazonTV;
 	}
 
 	void Update()

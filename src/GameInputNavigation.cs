@@ -289,8 +289,9 @@ public class GameInputNavigation : UIKeyNavigation
 			effect.DisableEffect();
 		}
 		
-		// Sends a press then a click, the same order a pointer would produce.
+		// Sends a press, its release, then a click, the same order a pointer would produce.
 		SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 	

@@ -30,7 +30,7 @@ public class GameItem_Friend : GameItem
             // The icon is removed once the item is more than 10 units behind the car.
             if(transform.position.z<GameMode.Instance.car.trans.position.z-10)
             {
-                Destroy(eventIcon);
+                Destroy(eventIcon.gameObject);
                 eventIcon = null;
             }
         }

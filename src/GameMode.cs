@@ -914,25 +914,33 @@ public class GameMode : MonoBehaviour
 		_GameOver_Survival(ref Profile.Data.survival, ref Profile.Data.survivalBest);
 		_GameOver_Global(ref Profile.Data.total);
 		
-		Profile.Instance.selectedPlayerCarTuning.race_counter++;
-		Profile.Instance.selectedPlayerCarTuning.total_distance += (int)(raceStats.distance * YARD);
-		Profile.Instance.selectedPlayerCarTuning.total_race_time += raceStats.time;
+		// With no player car tuning selected, as the start allows, the per-car statistics and
+		// their analytics are skipped.
+		if( Profile.Instance.selectedPlayerCarTuning != null )
+		{
+			Profile.Instance.selectedPlayerCarTuning.race_counter++;
+			Profile.Instance.selectedPlayerCarTuning.total_distance += (int)(raceStats.distance * YARD);
+			Profile.Instance.selectedPlayerCarTuning.total_race_time += raceStats.time;
+		}
 		
 		MissionContainer.UpdateMissions(false); // force update for mission container
 		
-		Dictionary<string, string> gameEndEvent = new Dictionary<string, string>();
-		float fixedDist = raceStats.distance*YARD;
-		// Analytics distances are reported rounded down to whole thousands of yards; for example,
-		// 2750 becomes 2000.
-		gameEndEvent.Add("distance", ((int)(fixedDist - fixedDist % 1000)).ToString());
-		gameEndEvent.Add("money", raceStats.coins.ToString());
-		gameEndEvent.Add("race_counter", Profile.Instance.selectedPlayerCarTuning.race_counter.ToString());
-		float totalDist = Profile.Instance.selectedPlayerCarTuning.total_distance;
-		gameEndEvent.Add("total_distance", ((int)(totalDist - totalDist % 1000)).ToString());
-		gameEndEvent.Add("total_race_time", Profile.Instance.selectedPlayerCarTuning.total_race_time.ToString());
-		
-		FlurryAndroid.endTimedEvent("playtime_withcar_"+Profile.Instance.selectedPlayerCarTuning.carID);
-		FlurryAndroid.logEvent("gameend_withcar_"+Profile.Instance.selectedPlayerCarTuning.carID,gameEndEvent);
+		if( Profile.Instance.selectedPlayerCarTuning != null )
+		{
+			Dictionary<string, string> gameEndEvent = new Dictionary<string, string>();
+			float fixedDist = raceStats.distance*YARD;
+			// Analytics distances are reported rounded down to whole thousands of yards; for example,
+			// 2750 becomes 2000.
+			gameEndEvent.Add("distance", ((int)(fixedDist - fixedDist % 1000)).ToString());
+			gameEndEvent.Add("money", raceStats.coins.ToString());
+			gameEndEvent.Add("race_counter", Profile.Instance.selectedPlayerCarTuning.race_counter.ToString());
+			float totalDist = Profile.Instance.selectedPlayerCarTuning.total_distance;
+			gameEndEvent.Add("total_distance", ((int)(totalDist - totalDist % 1000)).ToString());
+			gameEndEvent.Add("total_race_time", Profile.Instance.selectedPlayerCarTuning.total_race_time.ToString());
+			
+			FlurryAndroid.endTimedEvent("playtime_withcar_"+Profile.Instance.selectedPlayerCarTuning.carID);
+			FlurryAndroid.logEvent("gameend_withcar_"+Profile.Instance.selectedPlayerCarTuning.carID,gameEndEvent);
+		}
 		
 		
 		Profile.Instance.data.total.races++;

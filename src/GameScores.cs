@@ -24,9 +24,8 @@ public class ScoreComparer : IComparer<Score>
 {
     public int Compare(Score a, Score b)
     {
-        // The result is a truncated float difference, so values less than 1 apart compare as
-        // equal. Sorting with this puts the highest value first.
-        return (int)(b.value - a.value);
+        // Sorting with this puts the highest value first.
+        return b.value.CompareTo(a.value);
     }
 }
 

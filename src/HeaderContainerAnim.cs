@@ -179,9 +179,10 @@ public class HeaderContainerAnim: MonoBehaviour
 	public void SetLevelBar(float value)
 	{
 		// The animation starts from the value currently shown, so a target set in the middle of an
-		// animation continues from where the bar is.
+		// animation continues from where the bar is, with its step worked out anew.
 		levelBarValue = levelProgressBar.value;
 		levelBarNewValue = value;
+		changeStep = 0;
 		animLevelProgress = true;
 		Logger.Log("AnimLevel");
 	}
@@ -361,16 +362,16 @@ public class HeaderContainerAnim: MonoBehaviour
 
 	private void Step6()
 	{
+		isAnimating = false;
+
 		if(onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
-
-			// Callbacks run once per finished animation. The list is then replaced, so callers
-			// must add them again before each new animation.
+			// Callbacks run once per finished animation. The list is replaced before they run, so
+			// callers must add them again before each new animation.
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-
-		isAnimating = false;
 
 		// This runs after both the full entry and the option-button moves. With 3 completed
 		// missions and 10 required, the bar fills to 0.3.
@@ -382,14 +383,14 @@ public class HeaderContainerAnim: MonoBehaviour
 	/// </summary>
 	private void ReverseStep6()
 	{
+		isAnimating = false;
+
 		if(onFinishedAnimation != null)
 		{
-			EventDelegate.Execute(onFinishedAnimation);
-			
+			List<EventDelegate> finished = onFinishedAnimation;
 			onFinishedAnimation = new List<EventDelegate>();
+			EventDelegate.Execute(finished);
 		}
-
-		isAnimating = false;
 	}
 
 	private void ReverseStep5()

@@ -15,7 +15,7 @@ public class InGameResultsBackButton : MonoBehaviour {
 	private float backInputTimer;
 
 	void Start() {
-		androidTV = PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV;
+		androidTV = PlatformChecker.PlatformType == PlatformTypes.AndroidTV;
 		missionController = GameUIPanels.GetMainWitget(GameUIPanels.GetPanel(PanelName.Mission_Panel)).GetComponent<MissionWidgetController>();
 		finishedWidgetController = GameUIPanels.GetMainWitget(GameUIPanels.GetPanel(PanelName.Finish_Panel)).GetComponent<FinishedWidgetController>();
 		finishedGui = finishedWidgetController.GetComponent<FinishedGUI>();

@@ -74,9 +74,9 @@ public class LeaderBoardItem : MonoBehaviour
 
 	public void StartTween(float delay)
 	{
-		TweenPosition tween = new TweenPosition();
-		tween.from = transform.position - new Vector3(-1800, 0, 0);
-		tween.to = transform.position;
+		TweenPosition tween = TweenPosition.Begin(gameObject, 0.5f, transform.localPosition);
+		tween.from = transform.localPosition - new Vector3(-1800, 0, 0);
+		tween.to = transform.localPosition;
 		tween.style = UITweener.Style.Once;
 		tween.method = UITweener.Method.EaseOut;
 		tween.duration = 0.5f;

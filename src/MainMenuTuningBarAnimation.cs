@@ -63,11 +63,13 @@ public class MainMenuTuningBarAnimation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears all three labels first so only the bar for id is redrawn; ids 0, 2 and 1 map to
-	/// engine, running gear and body, and any other id leaves all three empty.
+	/// Stops an earlier call's animation and clears all three labels first so only the bar for id
+	/// is redrawn; ids 0, 2 and 1 map to engine, running gear and body, and any other id leaves all
+	/// three empty.
 	/// </summary>
 	public void SetRange(int min, int max, int current, int id)
 	{
+		StopAllCoroutines();
 		engineTuningLabel.text = string.Empty;
 		runningGearTuningLabel.text = string.Empty;
 		bodyTuningLabel.text = string.Empty;

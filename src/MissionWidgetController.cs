@@ -123,7 +123,7 @@ public class MissionWidgetController : MainWidgetAnimationController
 	public void UpdateMissionPanel()
 	{
 		this.timer = Time.time + this.missionTitleSwapSpeed;
-		this.missionTitleDefaultText = true;
+		this.missionTitleDefaultText = false;
 		if (this.missionTitle)
 		{
 			this.missionTitle.text = (this.missionTitleText1 = Localization.Get("MissionPanel.Description"));
@@ -239,8 +239,8 @@ public class MissionWidgetController : MainWidgetAnimationController
 	}
 
 	/// <summary>
-	/// Odd calls show the default text with no scale tween and the scale reset to 1; even calls
-	/// show the second text with the tween running.
+	/// Odd calls show the second text with the tween running; even calls show the default text
+	/// with no scale tween and the scale reset to 1.
 	/// </summary>
 	private void SwapMissionTitleText()
 	{

@@ -38,7 +38,7 @@ public class MissionsButton : MonoBehaviour
 				return;
 			}
 			SoundManager.PlayButtonTapSound();
-			FlurryAndroid.logEvent("TAP_OPTIONS");
+			FlurryAndroid.logEvent("TAP_MISSIONS");
 			GameUIPanels.GetPanel(PanelName.Mission_Panel).gameObject.SetActive(true);
 			this.mainMenuGui.switchOtherPanel(false);
 			this.openMissions = true;

@@ -4,6 +4,5 @@ public enum PlatformTypes
 	Amazon,
 	AmazonTV,
 	AndroidTV,
-	ANDROID_TV,
 	Jeton
 }

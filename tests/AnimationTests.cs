@@ -102,11 +102,13 @@ public class AnimationTests
 		Engine.Run(5f);
 		Assert.Equal(1f, barWidget.alpha);
 
-		// A request from a finish listener comes while the chain still runs: dropped too.
-		EventDelegate.Add(bar.onFinishedAnimation, delegate { bar.ComeIn(); });
+		// A request from a finish listener comes once the chain has ended: it starts, and a listener
+		// added then waits for its end.
+		EventDelegate.Add(bar.onFinishedAnimation, delegate { bar.ComeIn(); EventDelegate.Add(bar.onFinishedAnimation, Count); });
 		bar.GoOut();
-		Engine.Run(5f);
-		Assert.Equal(0f, barWidget.alpha);
+		Engine.Run(6f);
+		Assert.Equal(1f, barWidget.alpha);
+		Assert.Equal(1, finished);
 
 		header.ComeIn();
 		Engine.Run(0.5f);
@@ -163,6 +165,7 @@ public class AnimationTests
 		Engine.Run(2f);
 		Assert.Equal(3, finished);
 		Assert.Equal(scale.x, signs[3].transform.localScale.x, 3);
+		Assert.False(signs[3].GetComponent<TweenScale>().enabled);
 	}
 
 	[Fact]
@@ -172,6 +175,8 @@ public class AnimationTests
 		CarViewContainerAnim view = MenuHost.Get<CarViewContainerAnim>(root, "CarViewContainer");
 		HeaderContainerAnim header = MenuHost.Get<HeaderContainerAnim>(root, "HeaderContainer");
 		Transform purchase = root.FindChild("CarViewContainer/PurchaseCar");
+		// Both requests come before the layout is known, and both run once it is.
+		view.ComeIn();
 		EventDelegate.Add(view.onFinishedAnimationPB, Count);
 		view.ComeInPurchaseButton();
 		Engine.Run(1f);
@@ -181,6 +186,21 @@ public class AnimationTests
 		Engine.Run(1f);
 		Assert.Equal(2, finished);
 		Assert.Equal(root.FindChild("CarViewContainer/PurchaseCarOut").localPosition, purchase.localPosition);
+		// A hide asked for while the button still slides in follows once it is in.
+		view.ComeInPurchaseButton();
+		Engine.Run(0.3f);
+		view.GoOutPurchaseButton();
+		Engine.Run(1.5f);
+		Assert.False(view.isPurchaseButtonVisible);
+		Assert.Equal(root.FindChild("CarViewContainer/PurchaseCarOut").localPosition, purchase.localPosition);
+		UIWidget viewWidget = view.GetComponent<UIWidget>();
+		Assert.Equal(1f, viewWidget.alpha);
+		// A finish listener that asks for the panel again brings it back in.
+		EventDelegate.Add(view.onFinishedAnimation, delegate { view.ComeIn(); });
+		view.GoOut();
+		Engine.Run(4f);
+		Assert.Equal(1f, viewWidget.alpha);
+		Assert.Equal(1f, MenuHost.Get<UILabel>(root, "CarViewContainer/CarNameConatiner/CarTier").alpha);
 
 		view.ShowLevelUnlock(5);
 		Engine.Run(1.2f);
@@ -193,6 +213,12 @@ public class AnimationTests
 		Engine.Run(6f);
 		float level = 1f / Profile.getRequirementsForNextLevel(Profile.Instance.data.playerLevel);
 		Assert.Equal(level, MenuHost.Get<UIProgressBar>(root, "HeaderContainer/LevelProgressBar").value, 3);
+		// A new target set while the bar still moves is reached from where the bar is.
+		header.SetLevelBar(1f);
+		Engine.Run(0.1f);
+		header.SetLevelBar(0.1f);
+		Engine.Run(1f);
+		Assert.Equal(0.1f, MenuHost.Get<UIProgressBar>(root, "HeaderContainer/LevelProgressBar").value, 3);
 		EventDelegate.Add(header.onFinishedAnimation, Count);
 		header.GoOutOptionButton();
 		Engine.Run(1f);

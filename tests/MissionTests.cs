@@ -49,7 +49,7 @@ public class MissionTests
 		Assert.NotEqual(MissionContainer.currentMissions[0].In1Race(), MissionContainer.currentMissions[2].In1Race());
 		Assert.Equal("1", Part<UILabel>(widget.levelHeader, "LevelContainer/ProgressBar/LevelNumber").text);
 		Assert.Equal("mission_ring4", Part<UISprite>(widget.levelHeader, "LevelContainer/ProgressBar/Background").spriteName);
-		Engine.Run(4f);
+		Engine.Run(1.5f);
 		Assert.Equal(Localization.Get("MissionPanel.Description2"), widget.missionTitle.text);
 
 		Example.Program.Perform("press:backButton");

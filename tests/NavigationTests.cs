@@ -1,10 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class NavigationTests
 {
+	class PressLog : MonoBehaviour
+	{
+		public List<bool> presses = new List<bool>();
+
+		void OnPress(bool isDown)
+		{
+			presses.Add(isDown);
+		}
+	}
+
 	[Fact]
 	public void F12WritesAPngOfTheConfiguredSizeAndASecondRequestDuringTheCaptureIsIgnored()
 	{
@@ -80,6 +91,11 @@ public class NavigationTests
 		Engine.PressKey(KeyCode.RightArrow);
 		Engine.Step(0.02f);
 		Assert.Equal(paint[3], UICamera.selectedObject);
+		// The remote's OK key presses and releases the selected button.
+		PressLog log = paint[3].AddComponent<PressLog>();
+		Engine.PressKey(KeyCode.Return);
+		Engine.Step(0.02f);
+		Assert.Equal(new[] { true, false }, log.presses.ToArray());
 
 		// The pop-up's cancel button answers the remote's Back key once the pop-up is in.
 		BuyPopUpAnim popUp = root.FindChild("BuyPopUp").GetComponent<BuyPopUpAnim>();

@@ -200,5 +200,20 @@ public class OnlineTests
 		Assert.Equal(8f, Scores.friendmoney[2][0].value);
 		Assert.Null(Scores.globalscores[3]);
 		Assert.Equal(new[] { "gs2me", "gs2x", "gs2me", "fs2x", "gm2x", "fm2x", "fm2x" }, fired.ToArray());
+		board.Add(new Score("y", "Y", 3, 400.5f));
+		board.Sort(new ScoreComparer());
+		Assert.Equal(new[] { "y", "me", "x" }, board.ConvertAll(s => s.playerID).ToArray());
+	}
+
+	[Fact]
+	public void ALeaderboardRowSlidesInFromTheRightToItsPlace()
+	{
+		Transform row = MenuHost.Start().FindChild("LeaderBoard/Row1");
+		Vector3 place = row.localPosition;
+		row.GetComponent<LeaderBoardItem>().StartTween(0.1f);
+		Engine.Run(0.2f);
+		Assert.True(row.localPosition.x > place.x + 100f);
+		Engine.Run(1f);
+		Assert.Equal(place, row.localPosition);
 	}
 }

@@ -90,6 +90,11 @@ public class ResultsTests
 		SurvivalStats stats = (SurvivalStats)GameMode.Instance.raceStats;
 		Assert.Equal(AdvertButtonType.ABT_ShowAdvertButton, panel.advertButtonType);
 		Assert.True(panel.advertButtonIconAd.gameObject.activeSelf);
+		// An Android TV offers the boost alone.
+		PlayerPrefs.SetString("Platform", "AndroidTV");
+		Assert.Equal(AdvertButtonType.ABT_ShowBoostButton, panel.SetupAdvertButton());
+		PlayerPrefs.SetString("Platform", "");
+		panel.SetupAdvertButton();
 
 		stats.coins = 99f;
 		Assert.Equal(AdvertButtonType.ABT_ShowBoostButton, panel.SetupAdvertButton());
@@ -113,6 +118,19 @@ public class ResultsTests
 		Assert.True(Profile.Data.PermanentBoost);
 		Assert.Equal(200f, Profile.Data.total.coins);
 		Assert.Equal(AdvertButtonType.ABT_ShowOnlyBoostMessage, panel.advertButtonType);
+		Engine.Run(7f);
+		Assert.Equal(Localization.Get("ResultsPanel.FinishWidget.Advert Button Permanent Doubler Active"), panel.advertButtonLabel.text);
+	}
+
+	[Fact]
+	public void ARaceWithNoCarTuningSelectedStillEndsSavesItsTotalsAndShowsTheResults()
+	{
+		FinishedGUI gui = Results.Race(5f, delegate { Profile.Data.selectedCarID = 99; });
+		Assert.Equal(GameMode.eState.outro, GameMode.Instance.state);
+		Assert.Equal(1, JsonUtility.FromJson<ProfileData>(PlayerPrefs.GetString("profile")).total.races);
+		Assert.True(gui.gameObject.activeInHierarchy);
+		Assert.Equal("$5", gui.income.text);
+		Assert.False(gui.friendContainer.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -83,5 +83,10 @@ namespace UnityEngine
 			}
 			return CoroutineRunner.Start(this, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			CoroutineRunner.StopAll(this);
+		}
 	}
 }
