@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu scene's animated panels (job 8): the example's menu scene, entered from its game scene on a fresh
+// The menu scene's animated panels: the example's menu scene, entered from its game scene on a fresh
 // data folder; Start returns its UI root.
 public static class MenuHost
 {

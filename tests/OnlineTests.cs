@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Example.Program;
 
-// Jobs 6 and 7: the online buttons, the Scores lists a race fills, friends' records on the road and the results.
+// The online buttons, the Scores lists a race fills, friends' records on the road and the results.
 public class OnlineTests
 {
 	static void ResetScores()

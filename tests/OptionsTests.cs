@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Example.Program;
 
-// Job 5: the options in the menu scene (scene 1), reached as the results screen reaches it, through LevelLoader.
+// The options in the menu scene (scene 1), reached as the results screen reaches it, through LevelLoader.
 public class OptionsTests
 {
 	static string StartInMenu()

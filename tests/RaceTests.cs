@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Example.Program;
 
-// The race (job 2) and the cars' looks and sound (job 9), run in the example's game scene.
+// The race and the cars' looks and sound, run in the example's game scene.
 public class RaceTests
 {
 	static GameMode Mode { get { return GameMode.Instance; } }
