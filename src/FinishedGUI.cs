@@ -115,8 +115,7 @@ public class FinishedGUI : MonoBehaviour
     {
         instance = this;
         gameMode = GameMode.Instance;
-        PlatformTypes? platformType = PlatformChecker.PlatformType;
-        this.androidTV = (platformType == PlatformTypes.AndroidTV && platformType.HasValue);
+        this.androidTV = PlatformChecker.PlatformType == PlatformTypes.AndroidTV;
         finishedPanelController = base.GetComponentInParent<FinishedPanelController>();
     }
 
@@ -332,8 +331,7 @@ public class FinishedGUI : MonoBehaviour
 
         char c = '$';
         int total = 0;
-        SceneType? actualScene = GameUIPanels.ActualScene;
-        if ((actualScene == SceneType.Game) && actualScene.HasValue)
+        if (GameUIPanels.ActualScene == SceneType.Game)
         {
             c = '$';
             total = Mathf.FloorToInt(Profile.Data.total.coins);
@@ -355,8 +353,7 @@ public class FinishedGUI : MonoBehaviour
         }
         else
         {
-            SceneType? aSceneType2 = GameUIPanels.ActualScene;
-            if ((aSceneType2 == SceneType.Game_Night) && aSceneType2.HasValue)
+            if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 int carCount = GameMode.Instance.nightRaceConfig.numberOfCars[TierCalculator.GetTier(Profile.Instance.selectedPlayerCarTuning)];
                 c = '§';
@@ -545,15 +542,13 @@ public class FinishedGUI : MonoBehaviour
             dictionary.Add("CAR_ID", Profile.Instance.selectedPlayerCarTuning.carID.ToString());
             float totalCoins = Profile.Instance.data.total.coins;
             dictionary.Add("COIN", ((int)totalCoins - totalCoins % 1000f).ToString());
-            SceneType? actualScene = GameUIPanels.ActualScene;
-            if ((actualScene == SceneType.Game_Night) && actualScene.HasValue)
+            if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 dictionary.Add("RACE_TYPE", "NIGHT RACE");
             }
             else
             {
-                SceneType? aSceneType2 = GameUIPanels.ActualScene;
-                if ((aSceneType2 == SceneType.Game) && aSceneType2.HasValue)
+                if (GameUIPanels.ActualScene == SceneType.Game)
                 {
                     dictionary.Add("RACE_TYPE", "NORMAL RACE");
                 }
@@ -620,8 +615,7 @@ public class FinishedGUI : MonoBehaviour
         {
             FlurryEventManager.LogEvent("ADVERT_VIDEO_FINISHED", "RESULT", "COMPLETED");
             SoundManager.PlayButtonTapSound();
-            SceneType? actualScene = GameUIPanels.ActualScene;
-            if ((actualScene == SceneType.Game_Night) && actualScene.HasValue)
+            if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 int nightraceReward = GameMode.Instance.GetNightraceReward();
                 Profile.Instance.AddGold(nightraceReward, true);
@@ -629,8 +623,7 @@ public class FinishedGUI : MonoBehaviour
             }
             else
             {
-                SceneType? aSceneType2 = GameUIPanels.ActualScene;
-                if ((aSceneType2 == SceneType.Game) && aSceneType2.HasValue)
+                if (GameUIPanels.ActualScene == SceneType.Game)
                 {
                     SurvivalStats survivalStats = GameMode.Instance.raceStats as SurvivalStats;
                     float coins = survivalStats.coins;
@@ -685,8 +678,7 @@ public class FinishedGUI : MonoBehaviour
         if (!this.addedCoin && advertButtonType == AdvertButtonType.ABT_None)
         {
             this.addedCoin = true;
-            SceneType? actualScene = GameUIPanels.ActualScene;
-            if ((actualScene == SceneType.Game_Night) && actualScene.HasValue)
+            if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 int nightraceReward = GameMode.Instance.GetNightraceReward();
                 Profile.Instance.AddGold(nightraceReward, true);
@@ -694,8 +686,7 @@ public class FinishedGUI : MonoBehaviour
             }
             else
             {
-                SceneType? aSceneType2 = GameUIPanels.ActualScene;
-                if ((aSceneType2 == SceneType.Game) && aSceneType2.HasValue)
+                if (GameUIPanels.ActualScene == SceneType.Game)
                 {
                     SurvivalStats survivalStats = GameMode.Instance.raceStats as SurvivalStats;
                     float coins = survivalStats.coins;
@@ -745,16 +736,14 @@ public class FinishedGUI : MonoBehaviour
         }
         SoundManager.PlayButtonTapSound();
         SoundManager.PlayGuiGoOutSound(1);
-        SceneType? actualScene = GameUIPanels.ActualScene;
-        if ((actualScene == SceneType.Game) && actualScene.HasValue)
+        if (GameUIPanels.ActualScene == SceneType.Game)
         {
             this.GoOut();
             EventDelegate.Add(this.onFinishedAnimation, new EventDelegate.Callback(this.ResetRaceAndStart));
         }
         else
         {
-            SceneType? aSceneType2 = GameUIPanels.ActualScene;
-            if ((aSceneType2 == SceneType.Game_Night) && aSceneType2.HasValue)
+            if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 float entryCost = GameMode.nightRaceEntryCost;
                 bool isAvailable = DailyEventController.Instance.IsNightRaceAvailable();
@@ -783,8 +772,7 @@ public class FinishedGUI : MonoBehaviour
 
     private void ResetRaceAndStart()
     {
-        SceneType? actualScene = GameUIPanels.ActualScene;
-        if ((actualScene == SceneType.Game) && actualScene.HasValue)
+        if (GameUIPanels.ActualScene == SceneType.Game)
         {
             LevelLoader.LoadLevel(3, false);
         }
