@@ -329,11 +329,11 @@ public class FinishedGUI : MonoBehaviour
             }
         }
 
-        char c = '$';
+        char unit = '$';
         int total = 0;
         if (GameUIPanels.ActualScene == SceneType.Game)
         {
-            c = '$';
+            unit = '$';
             total = Mathf.FloorToInt(Profile.Data.total.coins);
 
             var lastYardDistance = Mathf.FloorToInt(survivalStats.distance * GameMode.YARD);
@@ -344,11 +344,11 @@ public class FinishedGUI : MonoBehaviour
             }
             if (income)
             {
-                income.text = c + Mathf.FloorToInt(doubleCoin ? survivalStats.coins * 2 : survivalStats.coins).ToString();
+                income.text = unit + Mathf.FloorToInt(doubleCoin ? survivalStats.coins * 2 : survivalStats.coins).ToString();
             }
             if (bestDistance)
             {
-                bestDistance.text = Localization.Get("ResultsPanel.FinishWidget.Best String") + ": " + Mathf.FloorToInt((float)Profile.Data.survivalBest.YardDistance).ToString() + " " + Localization.Get("ResultsPanel.FinishWidget.Yard String");
+                bestDistance.text = Localization.Get("ResultsPanel.FinishWidget.Best String") + ": " + Mathf.FloorToInt(Profile.Data.survivalBest.YardDistance).ToString() + " " + Localization.Get("ResultsPanel.FinishWidget.Yard String");
             }
         }
         else
@@ -356,7 +356,7 @@ public class FinishedGUI : MonoBehaviour
             if (GameUIPanels.ActualScene == SceneType.Game_Night)
             {
                 int carCount = GameMode.Instance.nightRaceConfig.numberOfCars[TierCalculator.GetTier(Profile.Instance.selectedPlayerCarTuning)];
-                c = '§';
+                unit = '§';
                 total = Mathf.FloorToInt((float)Profile.Data.currentGold);
 
                 int progress = Mathf.RoundToInt(Mathf.InverseLerp(0f, carCount, (float)(survivalStats.overtakes)) * 100);
@@ -368,7 +368,7 @@ public class FinishedGUI : MonoBehaviour
                 }
                 if (income)
                 {
-                    income.text = c + Mathf.FloorToInt(doubleCoin ? GameMode.Instance.GetNightraceReward() * 2 : GameMode.Instance.GetNightraceReward()).ToString();
+                    income.text = unit + Mathf.FloorToInt(doubleCoin ? GameMode.Instance.GetNightraceReward() * 2 : GameMode.Instance.GetNightraceReward()).ToString();
                 }
                 if (bestDistance)
                 {
@@ -379,7 +379,7 @@ public class FinishedGUI : MonoBehaviour
 
         if (totalIncome)
         {
-            totalIncome.text = Localization.Get("ResultsPanel.FinishWidget.Total String") + ": " + c + System.Convert.ToString(total);
+            totalIncome.text = Localization.Get("ResultsPanel.FinishWidget.Total String") + ": " + unit + System.Convert.ToString(total);
         }
         if (distance)
         {
@@ -399,7 +399,7 @@ public class FinishedGUI : MonoBehaviour
             friendName.text = friendRecord.friend.name.ToUpperInvariant();
             if (friendRecord.friend.photoData != null)
             {
-                friendImage.mainTexture = (Texture)friendRecord.friend.photoData;
+                friendImage.mainTexture = friendRecord.friend.photoData;
             }
         }
         else
@@ -609,9 +609,9 @@ public class FinishedGUI : MonoBehaviour
 
     int movingMissions = 0;
 
-    private void AdvertResult(AdProvider.VideoFinishedResult obj)
+    private void AdvertResult(AdProvider.VideoFinishedResult result)
     {
-        if (obj == AdProvider.VideoFinishedResult.Completed)
+        if (result == AdProvider.VideoFinishedResult.Completed)
         {
             FlurryEventManager.LogEvent("ADVERT_VIDEO_FINISHED", "RESULT", "COMPLETED");
             SoundManager.PlayButtonTapSound();
@@ -1082,15 +1082,15 @@ public class FinishedGUI : MonoBehaviour
 
         if (!Profile.Instance.data.PermanentBoost)
         {
-            int num = UnityEngine.PlayerPrefs.GetInt("interstitial", -2);
-            if (num >= 2)
+            int interstitialCount = UnityEngine.PlayerPrefs.GetInt("interstitial", -2);
+            if (interstitialCount >= 2)
             {
                 UnityEngine.PlayerPrefs.SetInt("interstitial", 0);
                 AdvertManager.Instance.LaunchInterstitial();
             }
             else
             {
-                UnityEngine.PlayerPrefs.SetInt("interstitial", num + 1);
+                UnityEngine.PlayerPrefs.SetInt("interstitial", interstitialCount + 1);
             }
             UnityEngine.PlayerPrefs.Save();
         }
