@@ -805,8 +805,8 @@ public class FinishedGUI : MonoBehaviour
         this.isAnimating = true;
         SoundManager.PlayGuiComeInSound(1);
         TweenAlpha.Begin(this.mainWidget.gameObject, 0.5f / this.animSpeed, 1f);
-        TweenAlpha item = TweenAlpha.Begin(this.backGround.gameObject, 0.5f / this.animSpeed, 0.7f);
-        EventDelegate.Add(item.onFinished, new EventDelegate.Callback(this.Step1),true);
+        TweenAlpha step = TweenAlpha.Begin(this.backGround.gameObject, 0.5f / this.animSpeed, 0.7f);
+        EventDelegate.Add(step.onFinished, new EventDelegate.Callback(this.Step1),true);
     }
 
     public void GoOut()
@@ -839,9 +839,9 @@ public class FinishedGUI : MonoBehaviour
 
     public void RStep1()
     {
-        var a = TweenAlpha.Begin(this.ourGamesButton.gameObject, 0.5f / this.animSpeed, 0f);
-        var b = TweenAlpha.Begin(this.gamecenterButton.gameObject, 0.5f / this.animSpeed, 0f);
-        var c = TweenAlpha.Begin(this.mission_resultsButton.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.ourGamesButton.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.gamecenterButton.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.mission_resultsButton.gameObject, 0.5f / this.animSpeed, 0f);
         var step = TweenAlpha.Begin(this.proceedButton.gameObject, 0.5f / this.animSpeed, 0f);
         EventDelegate.Add(step.onFinished, RStep2, true);
     }
@@ -850,33 +850,31 @@ public class FinishedGUI : MonoBehaviour
         proceedButton.gameObject.SetActive(false);
         if (this.androidTV && this.raceButton != null)
         {
-            GameInputNavigation gameInputNavigation;
-            if ((gameInputNavigation = this.raceButton.GetComponent<GameInputNavigation>()) != null)
+            if (this.raceButton.GetComponent<GameInputNavigation>() != null)
             {
                 this.raceButton.GetComponent<GameInputNavigation>().effect.DisableEffect();
                 this.raceButton.GetComponent<GameInputNavigation>().effect = null;
             }
         }
-        var a = TweenAlpha.Begin(this.raceButton.gameObject, 0.5f / this.animSpeed, 0f);
+        var step = TweenAlpha.Begin(this.raceButton.gameObject, 0.5f / this.animSpeed, 0f);
         TweenScale.Begin(this.raceButton.gameObject, 0.5f / this.animSpeed, new Vector3(0.1f, 0.1f, 0.1f));
 
-        var step = a;
         EventDelegate.Add(step.onFinished, RStep3, true);
     }
     public void RStep3()
     {
-        var a = TweenAlpha.Begin(this.friendContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
-        var b = TweenAlpha.Begin(this.friendDistance.gameObject, 0.5f / this.animSpeed, 0f);
-        var c = TweenAlpha.Begin(this.friendDistanceLabel.gameObject, 0.5f / this.animSpeed, 0f);
-        var d = TweenAlpha.Begin(this.friendName.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.friendContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.friendDistance.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.friendDistanceLabel.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.friendName.gameObject, 0.5f / this.animSpeed, 0f);
 
         var step = TweenPosition.Begin(this.bottomButtonsBG.gameObject, 0.5f / this.animSpeed, this.bottomButtonsBGOut.transform.localPosition);
         EventDelegate.Add(step.onFinished, RStep4, true);
     }
     public void RStep4()
     {
-        var a = TweenAlpha.Begin(this.bestDistance.gameObject, 0.5f / this.animSpeed, 0f);
-        var b = TweenAlpha.Begin(this.totalIncome.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.bestDistance.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.totalIncome.gameObject, 0.5f / this.animSpeed, 0f);
 
         if (this.friendContainer.gameObject.activeSelf)
         {
@@ -891,10 +889,10 @@ public class FinishedGUI : MonoBehaviour
     }
     public void RStep5()
     {
-        var a = TweenAlpha.Begin(this.cashContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
-        var b = TweenAlpha.Begin(this.distContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
-        var c = TweenAlpha.Begin(this.distance.gameObject, 0.5f / this.animSpeed, 0f);
-        var d = TweenAlpha.Begin(this.distanceLabel.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.cashContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.distContainerBG.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.distance.gameObject, 0.5f / this.animSpeed, 0f);
+        TweenAlpha.Begin(this.distanceLabel.gameObject, 0.5f / this.animSpeed, 0f);
 
         var step = TweenAlpha.Begin(this.income.gameObject, 0.5f / this.animSpeed, 0f);
         EventDelegate.Add(step.onFinished, RStep6, true);
@@ -902,8 +900,8 @@ public class FinishedGUI : MonoBehaviour
 
     public void RStep6()
     {
-        var a = TweenPosition.Begin(this.advertContainer.gameObject, 0.5f / this.animSpeed, this.advertContainerOut.transform.localPosition);
-        var b = TweenPosition.Begin(this.cashContainer.gameObject, 0.5f / this.animSpeed, this.cashContainerOut.transform.localPosition);
+        TweenPosition.Begin(this.advertContainer.gameObject, 0.5f / this.animSpeed, this.advertContainerOut.transform.localPosition);
+        TweenPosition.Begin(this.cashContainer.gameObject, 0.5f / this.animSpeed, this.cashContainerOut.transform.localPosition);
 
         var step = TweenPosition.Begin(this.distContainer.gameObject, 0.5f / this.animSpeed, this.distContainerOut.transform.localPosition);
         EventDelegate.Add(step.onFinished, RStep7, true);
@@ -917,7 +915,7 @@ public class FinishedGUI : MonoBehaviour
 
     public void RStep8()
     {
-        var a = TweenPosition.Begin(this.top.gameObject, 0.5f / this.animSpeed, this.topOut.transform.localPosition);
+        TweenPosition.Begin(this.top.gameObject, 0.5f / this.animSpeed, this.topOut.transform.localPosition);
 
         var step = TweenPosition.Begin(this.bottom.gameObject, 0.5f / this.animSpeed, this.bottomOut.transform.localPosition);
         EventDelegate.Add(step.onFinished, RStep9, true);
@@ -941,9 +939,8 @@ public class FinishedGUI : MonoBehaviour
         screenshot.GetComponent<ScreenShotToFinsh>().Refresh();
 
         TweenPosition.Begin(this.top.gameObject, 0.5f / this.animSpeed, this.topIn.transform.localPosition);
-        TweenPosition a = TweenPosition.Begin(this.bottom.gameObject, 0.5f / this.animSpeed, this.bottomIn.transform.localPosition);
-        List<EventDelegate> item = a.onFinished;
-        EventDelegate.Add(item, new EventDelegate.Callback(this.Step2), true);
+        TweenPosition step = TweenPosition.Begin(this.bottom.gameObject, 0.5f / this.animSpeed, this.bottomIn.transform.localPosition);
+        EventDelegate.Add(step.onFinished, new EventDelegate.Callback(this.Step2), true);
 
     }
 
@@ -952,10 +949,9 @@ public class FinishedGUI : MonoBehaviour
         this.raceButton.gameObject.SetActive(true);
 
 
-        TweenAlpha a = TweenAlpha.Begin(this.screenshot.gameObject, 0.5f / this.animSpeed, 1f);
+        TweenAlpha step = TweenAlpha.Begin(this.screenshot.gameObject, 0.5f / this.animSpeed, 1f);
 
-        List<EventDelegate> item = a.onFinished;
-        EventDelegate.Add(item, new EventDelegate.Callback(this.Step3), true);
+        EventDelegate.Add(step.onFinished, new EventDelegate.Callback(this.Step3), true);
 
 
     }
