@@ -129,8 +129,7 @@ public class MissionWidgetController : MainWidgetAnimationController
 			this.missionTitle.text = (this.missionTitleText1 = Localization.Get("MissionPanel.Description"));
 		}
 		// The Jeton platform gets its own second title text; all others use Description2.
-		PlatformTypes? platformType = PlatformChecker.PlatformType;
-		if (platformType != null && platformType == PlatformTypes.Jeton)
+		if (PlatformChecker.PlatformType == PlatformTypes.Jeton)
 		{
 			this.missionTitleText2 = Localization.Get("MissionPanel.Description ATV");
 		}
@@ -174,9 +173,8 @@ public class MissionWidgetController : MainWidgetAnimationController
 		}
 	}
 
-	private static void MissionUpdate(Mission target)
+	private static void MissionUpdate(Mission mission)
 	{
-		Mission mission = target;
 		mission.createString();
 	}
 
@@ -186,40 +184,40 @@ public class MissionWidgetController : MainWidgetAnimationController
 	/// </summary>
 	private static void SetMission(int missionindex, eMissonTask type, float progress, string description, UIWidget[] missions)
 	{
-		UIWidget uiwidget = missions[missionindex - 1];
-		string text = string.Empty;
-		uiwidget.transform.FindChild("MissionDetails/Label").GetComponent<UILabel>().text = description;
-		uiwidget.transform.FindChild("MissionDetails/Label").GetComponent<UILabel>().color = MissionContainer.currentMissions[missionindex - 1].In1Race();
-		uiwidget.transform.FindChild("MissionDetails/Progress Bar").GetComponent<UIProgressBar>().value = progress;
-		// A task type not listed leaves text empty, which clears the icon sprite.
+		UIWidget missionWidget = missions[missionindex - 1];
+		string spriteName = string.Empty;
+		missionWidget.transform.FindChild("MissionDetails/Label").GetComponent<UILabel>().text = description;
+		missionWidget.transform.FindChild("MissionDetails/Label").GetComponent<UILabel>().color = MissionContainer.currentMissions[missionindex - 1].In1Race();
+		missionWidget.transform.FindChild("MissionDetails/Progress Bar").GetComponent<UIProgressBar>().value = progress;
+		// A task type not listed leaves spriteName empty, which clears the icon sprite.
 		switch (type)
 		{
 		case eMissonTask.distance:
-			text = "mission_icon_distance";
+			spriteName = "mission_icon_distance";
 			break;
 		case eMissonTask.hit:
-			text = "mission_icon_hit";
+			spriteName = "mission_icon_hit";
 			break;
 		case eMissonTask.lane_switch:
-			text = "mission_icon_savvaltas";
+			spriteName = "mission_icon_savvaltas";
 			break;
 		case eMissonTask.near_miss:
-			text = "mission_icon_nearmiss";
+			spriteName = "mission_icon_nearmiss";
 			break;
 		case eMissonTask.overtake:
-			text = "mission_icon_overtake";
+			spriteName = "mission_icon_overtake";
 			break;
 		case eMissonTask.pit_usage:
-			text = "mission_icon_pitlane";
+			spriteName = "mission_icon_pitlane";
 			break;
 		case eMissonTask.screwdriver:
-			text = "mission_icon_repair";
+			spriteName = "mission_icon_repair";
 			break;
 		case eMissonTask.black_car_hit:
-			text = "mission_icon_blackcar";
+			spriteName = "mission_icon_blackcar";
 			break;
 		}
-		uiwidget.transform.FindChild("IconHolder/Icon").GetComponent<UISprite>().spriteName = text;
+		missionWidget.transform.FindChild("IconHolder/Icon").GetComponent<UISprite>().spriteName = spriteName;
 	}
 
 	/// <summary>
