@@ -65,8 +65,7 @@ public class MainMenuBackButton : MonoBehaviour {
         }
 	}
 
-	void MissionUpdate(Mission target){	
-		var mission= target;
+	void MissionUpdate(Mission mission){	
 		mission.createString ();
 	}
 			
