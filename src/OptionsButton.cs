@@ -46,8 +46,7 @@ public class OptionsButton : MonoBehaviour
 			FlurryAndroid.logEvent("TAP_OPTIONS");
 			GameUIPanels.GetPanel(PanelName.Options_Panel).gameObject.SetActive(true);
 			// On Jeton switchOtherPanel gets false; all other platforms pass true.
-			PlatformTypes? platformType = PlatformChecker.PlatformType;
-			if (platformType != null && platformType == PlatformTypes.Jeton)
+			if (PlatformChecker.PlatformType == PlatformTypes.Jeton)
 			{
 				this.mainMenuGui.switchOtherPanel(false);
 			}
