@@ -30,9 +30,8 @@ public class CreditsButton : MonoBehaviour
 			{
 				return;
 			}
-			PlatformTypes? platformType = PlatformChecker.PlatformType;
 			// On Jeton, an active tutorial is closed before the credits open.
-			if (platformType != null && platformType == PlatformTypes.Jeton && HelpController.activeTutorial)
+			if (PlatformChecker.PlatformType == PlatformTypes.Jeton && HelpController.activeTutorial)
 			{
 				this.tutorial.DeactiveTutorial();
 			}
@@ -48,9 +47,9 @@ public class CreditsButton : MonoBehaviour
 			this.onCredits = false;
 			// Each request toggles the credits. The alpha quad goes to 1 when they open and 0 when
 			// they close, so it always matches the credits state.
-			bool flag = !this.creditsController.activeSelf;
-			this.creditsController.SetActive(flag);
-			if (flag)
+			bool showCredits = !this.creditsController.activeSelf;
+			this.creditsController.SetActive(showCredits);
+			if (showCredits)
 			{
 				this.mainMenuPanel.menu3DCameraParams.alphaQuad.material.SetFloat("_Alpha", 1f);
 			}
