@@ -11,7 +11,7 @@ public class AchievementsButton : MonoBehaviour
 
 	private void Awake()
 	{
-		this.icon.spriteName = "achievements_white";
+		this.icon.spriteName = androidSpriteName;
 	}
 
 	/// <summary>
