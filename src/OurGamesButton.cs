@@ -51,7 +51,7 @@ public class OurGamesButton : MonoBehaviour {
 			SoundManager.PlayButtonTapSound();
 			Action<bool> Callback = (connected) => {
 				if (connected) {
-					FlurryEventManager.LogEvent("CLICKED_OUR_GAMES", (Dictionary<string, string>)null);
+					FlurryEventManager.LogEvent("CLICKED_OUR_GAMES", null);
 					
 					// Data is downloaded only when no earlier download succeeded; the panel is
 					// shown either way.
