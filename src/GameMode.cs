@@ -530,7 +530,7 @@ public class GameMode : MonoBehaviour
 			{
 				// Distance is taken on the z axis; a drop in z means the world was shifted back by
 				// 800 units, so that length is added to keep the step positive.
-				distDiff += 800.0f;// just switching back around shape of world, so need to crrect
+				distDiff += RoadGenerator.WORLD_SHIFT;// just switching back around shape of world, so need to crrect
 			}
 			
 			// Distance only accrues once a milestone has been reached; before that, time still
