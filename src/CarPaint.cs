@@ -36,19 +36,19 @@ public class CarPaint : MonoBehaviour {
             // painted so the look does not change with distance.
             for (int i = 0; i < 2; i++)
             {
-                var stoolRenderer = (MeshRenderer)gameObject.transform.FindChild("Renderer/LOD" + i + "/Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
+                var bodyRenderer = gameObject.transform.FindChild("Renderer/LOD" + i + "/Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
 
-                stoolRenderer.material.SetTexture("_VinylTex",  GameMode.Instance.vinyls[vinyl] );
-                stoolRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls_alpha[vinyl]);
+                bodyRenderer.material.SetTexture("_VinylTex",  GameMode.Instance.vinyls[vinyl] );
+                bodyRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls_alpha[vinyl]);
             }
             
         }
         else
         {
-            MeshRenderer stoolRenderer = (MeshRenderer)gameObject.transform.FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
+            MeshRenderer bodyRenderer = gameObject.transform.FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
                 
-            stoolRenderer.material.SetTexture("_VinylTex",  GameMode.Instance.vinyls[vinyl] );
-            stoolRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls_alpha[vinyl]);
+            bodyRenderer.material.SetTexture("_VinylTex",  GameMode.Instance.vinyls[vinyl] );
+            bodyRenderer.material.SetTexture("_VinylTexInt", GameMode.Instance.vinyls_alpha[vinyl]);
         }
     }
 
@@ -63,7 +63,7 @@ public class CarPaint : MonoBehaviour {
         // The ones digit goes on raceNumerO and the tens digit on raceNumerT, so 47 shows material
         // 7 and material 4. Numbers from 100 up overrun a ten-entry list.
         raceNumerO.GetComponent<MeshRenderer>().material = RaceNumbers.Instance.racenumbers[number%10];
-        raceNumerT.GetComponent<MeshRenderer>().material = RaceNumbers.Instance.racenumbers[(int)(number/10)];
+        raceNumerT.GetComponent<MeshRenderer>().material = RaceNumbers.Instance.racenumbers[number/10];
     }
 
     public void SetColor(Color color, bool blackCar)
@@ -75,7 +75,7 @@ public class CarPaint : MonoBehaviour {
 
             for (int i = 0; i < 2; i++)
             {
-                var body = (MeshRenderer)rendererTransform.FindChild("LOD" + i).FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
+                var body = rendererTransform.FindChild("LOD" + i).FindChild("Racecar_A/Body_Complete").GetComponent<MeshRenderer>();
                 // Only cars with LODs get the rival textures loaded in Awake; the color is set
                 // either way.
                 if (blackCar)
