@@ -9,6 +9,6 @@ public class GameItem_Milestone : GameItem
     public override void action()
     {
         // Change is rounded to the nearest whole number before it is added.
-        GameMode.Instance.currentMileStone += (int)Mathf.RoundToInt(change);
+        GameMode.Instance.currentMileStone += Mathf.RoundToInt(change);
     }
 }
