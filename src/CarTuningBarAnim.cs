@@ -76,14 +76,14 @@ public class CarTuningBarAnim : MonoBehaviour
 	bool	isAnimatingSigns		= false;
 	bool	isAnimatingFlash		= false;		
 
-	bool	isAndroidTV;
+	bool	isAmazonTV;
 
 	void Start()
 	{
 		// On Amazon TV nothing is looked up and every public animation call does nothing.
-		isAndroidTV = (PlatformChecker.PlatformType == PlatformTypes.AmazonTV);
+		isAmazonTV = (PlatformChecker.PlatformType == PlatformTypes.AmazonTV);
 
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			iconHolder		= transform.FindChild("IconHolderEngine").GetComponent<UISprite>();
 			icon			= transform.FindChild("IconHolderEngine/Icon").GetComponent<UISprite>();
@@ -131,7 +131,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	public void ComeIn(bool now = false)
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			action				= eActions.ComeIn;
 			startWhenPossible	= true;
@@ -145,7 +145,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	public void GoOut(bool now = false)
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			action				= eActions.GoOut;
 			startWhenPossible	= true;
@@ -159,7 +159,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	public void ShowSigns(bool now = false)
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			action				= eActions.ShowSigns;
 			startWhenPossible	= true;
@@ -173,7 +173,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	public void HideSigns(bool now = false)
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			action				= eActions.HideSigns;
 			startWhenPossible	= true;
@@ -263,7 +263,7 @@ public class CarTuningBarAnim : MonoBehaviour
 
 	public void FlashLastSign(float startDelay = 0)
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			if(isAnimatingFlash) return;
 			
@@ -647,7 +647,7 @@ public class CarTuningBarAnim : MonoBehaviour
 	
 	void Update()
 	{
-		if(!isAndroidTV)
+		if(!isAmazonTV)
 		{
 			if(isDimensionsChanged && startWhenPossible)
 			{
