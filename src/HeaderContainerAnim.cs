@@ -247,11 +247,11 @@ public class HeaderContainerAnim: MonoBehaviour
 
 		if(isAndroidTV)
 			TweenPosition.Begin(quitButton.gameObject, 0.6f / optionAnimSpeed, quitButtonIn.transform.localPosition);
-		TweenPosition tweenGray = TweenPosition.Begin(optionsButton.gameObject, 0.6f / optionAnimSpeed, optionsButtonIn.transform.localPosition);
+		TweenPosition tweenOptions = TweenPosition.Begin(optionsButton.gameObject, 0.6f / optionAnimSpeed, optionsButtonIn.transform.localPosition);
 		// Passing true makes the callback one-shot. TweenPosition.Begin reuses the tweener already
 		// on the object, so without it this callback would fire again at the end of later tweens
 		// on the same widget.
-		EventDelegate.Add(tweenGray.onFinished, Step6, true);
+		EventDelegate.Add(tweenOptions.onFinished, Step6, true);
 	}
 
 	private void ReverseOptionStep1()
@@ -263,8 +263,8 @@ public class HeaderContainerAnim: MonoBehaviour
 
 		if(isAndroidTV)
 			TweenPosition.Begin(quitButton.gameObject, 0.6f / optionAnimSpeed, quitButtonOut.transform.localPosition);
-		TweenPosition tweenGray = TweenPosition.Begin(optionsButton.gameObject, 0.6f / optionAnimSpeed, optionsButtonOut.transform.localPosition);
-		EventDelegate.Add(tweenGray.onFinished, Step6, true);
+		TweenPosition tweenOptions = TweenPosition.Begin(optionsButton.gameObject, 0.6f / optionAnimSpeed, optionsButtonOut.transform.localPosition);
+		EventDelegate.Add(tweenOptions.onFinished, Step6, true);
 	}
 
 	private void Step1()
