@@ -252,13 +252,11 @@ public class CarViewContainerAnim : MonoBehaviour
         TweenAlpha nameAnim = TweenAlpha.Begin(carName.gameObject, 0.4f / speed, 1.0f);
         TweenAlpha tierAnim = TweenAlpha.Begin(carTier.gameObject, 0.4f / speed, 1.0f);
 
-        int i = 0;
         // Hides each paginator sprite before the container is made opaque, so Step4 can fade them
         // in one by one.
         foreach (UISprite item in carPaginatorConatiner.GetComponentsInChildren<UISprite>())
         {
             item.alpha = 0;
-            i++;
         }
         carPaginatorConatiner.alpha = 1.0f;
 
@@ -276,13 +274,12 @@ public class CarViewContainerAnim : MonoBehaviour
         float step = 0.07f;
 
         TweenAlpha paginatorAnim = null;
-        // Shadows the speed field; this.speed is the field.
-        float speed = 0.3f;
+        float duration = 0.3f;
 
         float delay = 0.0f;
         foreach (UISprite item in carPaginatorConatiner.GetComponentsInChildren<UISprite>())
         {
-            paginatorAnim = TweenAlpha.Begin(item.gameObject, speed / this.speed, 1);
+            paginatorAnim = TweenAlpha.Begin(item.gameObject, duration / this.speed, 1);
 
             paginatorAnim.delay = delay / this.speed;
             delay += step;
@@ -349,13 +346,13 @@ public class CarViewContainerAnim : MonoBehaviour
 
         // 1st state
         TweenAlpha paginatorAnim = null;
-        float speed = 0.3f;
+        float duration = 0.3f;
 
         float delay = 0.0f;
         float step = 0.07f;
         foreach (UISprite item in carPaginatorConatiner.GetComponentsInChildren<UISprite>())
         {
-            paginatorAnim = TweenAlpha.Begin(item.gameObject, speed / this.speed, 0);
+            paginatorAnim = TweenAlpha.Begin(item.gameObject, duration / this.speed, 0);
             paginatorAnim.delay = delay / this.speed;
             delay += step;
         }
