@@ -77,7 +77,7 @@ public class BuyPopUpAnim : MonoBehaviour
 		mainWidget.alpha = 0f;
 		// Animation waits for the first dimensions change, because the In markers only hold valid
 		// positions once the layout has been sized.
-		mainWidget.onChange = new UIWidget.OnDimensionsChanged(DimensionsChanged);
+		mainWidget.onChange = DimensionsChanged;
 
 	
 	}
