@@ -69,7 +69,7 @@ public class CarPaintContainerAnim : MonoBehaviour
 
 		// Buttons only get their In rectangles after the first layout pass, and animation waits
 		// for it.
-		mainWidget.onChange = new UIWidget.OnDimensionsChanged(DimensionsChanged);
+		mainWidget.onChange = DimensionsChanged;
 
 	
 	}
