@@ -187,7 +187,7 @@ public class GameInputNavigation : UIKeyNavigation
 		
 		// Tolerance scales with widget width against a 1123-pixel reference width; on a 1123-wide
 		// screen a 450-wide widget may sit 100 px past either edge.
-		int error = (int)(widgetComponent.width / (4.5f * (screenWidth / (float)1123)));
+		int error = (int)(widgetComponent.width / (4.5f * (screenWidth / 1123f)));
 		return (screenWidth + error > screenPos.x && screenPos.x > 0 - error);
 	}
 	
@@ -197,7 +197,7 @@ public class GameInputNavigation : UIKeyNavigation
 
 		// Same tolerance for height against a 702-pixel reference; on a 702-high screen a 250-high
 		// widget gets 50 px.
-		int error = (int)(widgetComponent.height / (5f * (screenHeight / (float)702)));
+		int error = (int)(widgetComponent.height / (5f * (screenHeight / 702f)));
 		return (screenHeight + error > screenPos.y && screenPos.y > 0 - error);
 	}
 	
@@ -244,40 +244,40 @@ public class GameInputNavigation : UIKeyNavigation
 	
 	public GameInputNavigation GetLeftButton()
 	{
-		GameObject obj = GetLeft();
-		if (obj != null)
+		GameObject left = GetLeft();
+		if (left != null)
 		{
-			return obj.GetComponent<GameInputNavigation>();
+			return left.GetComponent<GameInputNavigation>();
 		}
 		return null;
 	}
 	
 	public GameInputNavigation GetRightButton()
 	{
-		GameObject obj = GetRight();
-		if (obj != null)
+		GameObject right = GetRight();
+		if (right != null)
 		{
-			return obj.GetComponent<GameInputNavigation>();
+			return right.GetComponent<GameInputNavigation>();
 		}
 		return null;
 	}
 	
 	public GameInputNavigation GetUpButton()
 	{
-		GameObject obj = GetUp();
-		if (obj != null)
+		GameObject up = GetUp();
+		if (up != null)
 		{
-			return obj.GetComponent<GameInputNavigation>();
+			return up.GetComponent<GameInputNavigation>();
 		}
 		return null;
 	}
 	
 	public GameInputNavigation GetDownButton()
 	{
-		GameObject obj = GetDown();
-		if (obj != null)
+		GameObject down = GetDown();
+		if (down != null)
 		{
-			return obj.GetComponent<GameInputNavigation>();
+			return down.GetComponent<GameInputNavigation>();
 		}
 		return null;
 	}
